@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
 using System.Collections.Generic;
 
-public enum EntityType { PLAYER, ANGEL, DEVIL, NETTER, WALL, GOO, SWINGER, NONE, SIZE };
-
 namespace Evade
 {
     /* manages the grid cells that objects are in */
@@ -78,47 +76,6 @@ namespace Evade
         public void RemoveEntity(int cell_num, int entity_num, EntityType entity_type)
         {
             cells[cell_num].Remove(entity_num, entity_type);
-        }
-
-        public struct Cell
-        {
-            public bool wall;
-            public bool[] preventType;
-            public ListQ<int>[] type;
-
-            public void Initialize()
-            {
-                wall = false;
-                preventType = new bool[(int)EntityType.SIZE];
-                type = new ListQ<int>[(int)EntityType.SIZE];
-                for (int iType = 0; iType < (int)EntityType.SIZE; iType++)
-                {
-                    type[iType] = new ListQ<int>();
-                }
-            }
-
-            /// <summary>
-            /// preventType is left untouched, so only the wall flag and the entity lists are
-            /// cleared.
-            /// </summary>
-            public void Reset()
-            {
-                wall = false;
-                for (int i = 0; i < (int)EntityType.SIZE; i++)
-                {
-                    type[i].Clear();
-                }
-            }
-
-            public void Add(int n, EntityType typ)
-            {
-                type[(int)typ].Add(n);
-            }
-
-            public void Remove(int n, EntityType typ)
-            {
-                type[(int)typ].Remove(n);
-            }
         }
     }
 }

@@ -111,12 +111,12 @@ namespace Evade
       }
 
       // Explosion lingering
-      global.particle_manager[(int)ParticleLayer.ENEMY_CIRCLE_ADD1].CreateParticles(position, 1, 0.01f, 0.02f, 0.035f, 0.04f, 1.5f, 2.0f, global.C_enemy2, global.C_enemy2, 1.5f, 2.0f);
-      global.particle_manager[(int)ParticleLayer.ENEMY_CIRCLE_ADD].CreateParticles(position, 1, 0.01f, 0.02f, 0.025f, 0.030f, 3.0f, 3.2f, global.C_enemy1, global.C_enemy2, 2.5f, 3.0f);
-      global.particle_manager[(int)ParticleLayer.ENEMY_CIRCLE_ADD2].CreateParticles(position, 1, 0.03f, 0.04f, 0.027f, 0.030f, 3.0f, 3.2f, global.C_enemy2, global.C_enemy2, 2.0f, 2.5f);
+      global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, 1, 0.01f, 0.02f, 0.035f, 0.04f, 1.5f, 2.0f, global.C_enemy2, global.C_enemy2, 1.5f, 2.0f);
+      global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 1, 0.01f, 0.02f, 0.025f, 0.030f, 3.0f, 3.2f, global.C_enemy1, global.C_enemy2, 2.5f, 3.0f);
+      global.particle_manager[(int)ParticleType.edge_particle].CreateParticles(position, 1, 0.03f, 0.04f, 0.027f, 0.030f, 3.0f, 3.2f, global.C_enemy2, global.C_enemy2, 2.0f, 2.5f);
       
       // White lines exploding out
-      global.particle_manager[(int)ParticleLayer.ENEMY_LINE].CreateParticles(position, 1, 0.1f, 0.15f, 0.02f, 0.025f, 3.0f, 3.2f, Color.White, Color.White, 1.5f, 2.0f);
+      global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position, 1, 0.1f, 0.15f, 0.02f, 0.025f, 3.0f, 3.2f, Color.White, Color.White, 1.5f, 2.0f);
 
       if (!quick)
       {
@@ -154,8 +154,8 @@ namespace Evade
         if (alpha > 0.5f && !spawn_effects)
         {
           spawn_effects = true;
-          global.particle_manager[(int)ParticleLayer.ENEMY_CIRCLE_ADD].CreateParticles(position, 2, 1.0f, 1.3f, -0.04f, -0.03f, -3.0f, -2.0f, color, color2, 0.0f, 0.0f);
-          global.particle_manager[(int)ParticleLayer.ENEMY_LINE_ADD].CreateParticles(position, 1, 1.0f, 1.3f, -0.04f, -0.03f, -3.0f, -2.5f, Color.White, Color.White, 0.0f, 0.0f);
+          global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 2, 1.0f, 1.3f, -0.04f, -0.03f, -3.0f, -2.0f, color, color2, 0.0f, 0.0f);
+          global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 1, 1.0f, 1.3f, -0.04f, -0.03f, -3.0f, -2.5f, Color.White, Color.White, 0.0f, 0.0f);
         }
       }
 
@@ -204,7 +204,7 @@ namespace Evade
         float swag = 10.0f * (float)Math.Sin(pulse_offset);
         puffpos.X = position.X + direction.Y * swag;
         puffpos.Y = position.Y - direction.X * swag;
-        global.particle_manager[(int)ParticleLayer.ENEMY_CIRCLE_ADD1].CreateParticles(puffpos, 1, 0.275f, 0.325f, -0.0008f, -0.001f, 0.9f, 1.0f, color2, color2, 0.5f, 0.55f);
+        global.particle_manager[(int)ParticleType.pickup].CreateParticles(puffpos, 1, 0.275f, 0.325f, -0.0008f, -0.001f, 0.9f, 1.0f, color2, color2, 0.5f, 0.55f);
 
         puff_timer = speed * 1.3f + global.RandomRange(6.0f, 7.0f);
       }

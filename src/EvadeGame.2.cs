@@ -34,7 +34,7 @@ namespace Evade
         {
             DrawBGColorsMenu();
 
-            this.sprite_batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            this.sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             DrawFlash();
             DrawUIPause();
 
@@ -54,10 +54,10 @@ namespace Evade
         /// </summary>
         public void GameplayDraw(GameTime game_time)
         {
-            graphics.GraphicsDevice.SetRenderTarget(0, refraction_target);
+            graphics.GraphicsDevice.SetRenderTarget(refraction_target);
 
             DrawBGColors();
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             DrawWater();
             DrawBorders();
@@ -71,10 +71,10 @@ namespace Evade
             DrawItems();
             sprite_batch.End();
             // The render target must be released before its texture is read in RenderNormalMap.
-            graphics.GraphicsDevice.SetRenderTarget(0, null);
+            graphics.GraphicsDevice.SetRenderTarget(null);
             RenderNormalMap();
 
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             DrawEnemyRings();
             DrawEnemies();
@@ -103,31 +103,27 @@ namespace Evade
         public void RenderNormalMap()
         {
 
-            this.graphics.GraphicsDevice.SetRenderTarget(0, this.normal_target);
+            this.graphics.GraphicsDevice.SetRenderTarget(this.normal_target);
             // Cleared to transparent black, so areas with no distortion source stay empty in the
             // normal map.
-            this.graphics.GraphicsDevice.Clear(Color.TransparentBlack);
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            this.graphics.GraphicsDevice.Clear(Color.Transparent);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             DrawNormalMaps();
 
             sprite_batch.End();
-            this.graphics.GraphicsDevice.SetRenderTarget(0, null);
+            this.graphics.GraphicsDevice.SetRenderTarget(null);
 
             // SpriteBatch puts the drawn texture in slot 0, so the extra inputs go in slots 1 and
             // 2.
-            graphics.GraphicsDevice.Textures[1] = normal_target.GetTexture();
+            graphics.GraphicsDevice.Textures[1] = normal_target;
             graphics.GraphicsDevice.Textures[2] = textures[53];
 
             // With blending off, the full-screen draw overwrites the back buffer completely.
-            sprite_batch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.None);
-            refraction_effect.Begin();
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, refraction_effect);
             foreach (EffectPass pass in this.refraction_effect.CurrentTechnique.Passes) {
-                pass.Begin();
-                this.sprite_batch.Draw(this.refraction_target.GetTexture(), new Rectangle(0, 0, this.graphics.GraphicsDevice.PresentationParameters.BackBufferWidth, this.graphics.GraphicsDevice.PresentationParameters.BackBufferHeight), Color.White);
-                pass.End();
+                this.sprite_batch.Draw(this.refraction_target, new Rectangle(0, 0, this.graphics.GraphicsDevice.PresentationParameters.BackBufferWidth, this.graphics.GraphicsDevice.PresentationParameters.BackBufferHeight), Color.White);
             }
-            refraction_effect.End();
 
             sprite_batch.End();
 
@@ -240,7 +236,7 @@ namespace Evade
             base.GraphicsDevice.Clear(
                 Color.Lerp(global.C_friendly2, global.C_friendly1, 0.5f));
 
-            sprite_batch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.None);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             Color c = global.C_friendly1;
             c.A = (byte)250;
@@ -273,7 +269,7 @@ namespace Evade
             float pos_scale = 0.8f + 0.2f * pulse_out;
             float neg_scale = 1.2f - 0.2f * pulse_out;
 
-            sprite_batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // First pass: soft halos around blockers, slightly lighter than the clear colour.
             Color subtle_color = Color.Lerp(global.C_friendly2, global.C_friendly1, 0.1f);
@@ -437,7 +433,7 @@ namespace Evade
 
             sprite_batch.End();
 
-            sprite_batch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.None);
+            sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             Color c = global.C_friendly1;
             // This equals 150.
@@ -477,23 +473,23 @@ namespace Evade
             Color c;
 
             c = global.C_friendly2;
-            this.global.sprite_batch.Draw(this.global.textures[(int)PaintTexture.title_ring_fill], this.global.PositionTransform(pos + Vector2.One * 4f), null, c, 0f, this.global.texture_centers[(int)PaintTexture.title_ring_fill], this.global.ScaleTransform(1f), SpriteEffects.None, 0f);
+            this.global.sprite_batch.Draw(this.global.textures[(int)TextureList.FLUID_TITLE2], this.global.PositionTransform(pos + Vector2.One * 4f), null, c, 0f, this.global.texture_centers[(int)TextureList.FLUID_TITLE2], this.global.ScaleTransform(1f), SpriteEffects.None, 0f);
 
             c = global.C_friendly0;
-            this.global.sprite_batch.Draw(this.global.textures[(int)PaintTexture.title_ring_fill], this.global.PositionTransform(pos), null, c, 0f, this.global.texture_centers[(int)PaintTexture.title_ring_fill], this.global.ScaleTransform(1f), SpriteEffects.None, 0f);
+            this.global.sprite_batch.Draw(this.global.textures[(int)TextureList.FLUID_TITLE2], this.global.PositionTransform(pos), null, c, 0f, this.global.texture_centers[(int)TextureList.FLUID_TITLE2], this.global.ScaleTransform(1f), SpriteEffects.None, 0f);
 
             c = global.C_friendly1;
-            this.global.sprite_batch.Draw(this.global.textures[(int)PaintTexture.title_ring_outline], this.global.PositionTransform(pos), null, c, 0f, this.global.texture_centers[(int)PaintTexture.title_ring_outline], this.global.ScaleTransform(1f), SpriteEffects.None, 0f);
+            this.global.sprite_batch.Draw(this.global.textures[(int)TextureList.FLUID_TITLE1], this.global.PositionTransform(pos), null, c, 0f, this.global.texture_centers[(int)TextureList.FLUID_TITLE1], this.global.ScaleTransform(1f), SpriteEffects.None, 0f);
 
             c = global.C_friendly0;
             // The sine maps alpha between 0.2 and 1.0, which is 51 to 255.
             c.A = (byte)(255f * (0.6f + 0.4f * Math.Sin(pulse*2)));
             this.global.sprite_batch.Draw(
-                this.global.textures[(int)PaintTexture.title_glow], this.global.PositionTransform(pos), 
+                this.global.textures[(int)TextureList.FLUID_TITLE3], this.global.PositionTransform(pos), 
                 null, 
                 c, 
                 0f,
-                this.global.texture_centers[(int)PaintTexture.title_glow],
+                this.global.texture_centers[(int)TextureList.FLUID_TITLE3],
                 this.global.ScaleTransform(1f),
                 SpriteEffects.None, 0f);
 
@@ -1117,7 +1113,7 @@ namespace Evade
 
                     switch (item_manager.item[i].type)
                     {
-                        case ItemType.ORB:
+                        case ItemType.DOT:
 
                             if (item_manager.item[i].highlight > 0.01f)
                             {

@@ -509,8 +509,8 @@ namespace Evade
             refraction_effect = Content.Load<Effect>("Refraction");
             // Both targets match the viewport and the back buffer's multisampling, so they can be
             // drawn full-screen without scaling.
-            refraction_target = new RenderTarget2D(graphics.GraphicsDevice, graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height, 1, SurfaceFormat.Color, graphics.GraphicsDevice.PresentationParameters.MultiSampleType, graphics.GraphicsDevice.PresentationParameters.MultiSampleQuality);
-            normal_target = new RenderTarget2D(graphics.GraphicsDevice, graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height, 1, SurfaceFormat.Color, graphics.GraphicsDevice.PresentationParameters.MultiSampleType, graphics.GraphicsDevice.PresentationParameters.MultiSampleQuality);
+            refraction_target = new RenderTarget2D(graphics.GraphicsDevice, graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height, false, SurfaceFormat.Color, DepthFormat.None, graphics.GraphicsDevice.PresentationParameters.MultiSampleCount, RenderTargetUsage.DiscardContents);
+            normal_target = new RenderTarget2D(graphics.GraphicsDevice, graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height, false, SurfaceFormat.Color, DepthFormat.None, graphics.GraphicsDevice.PresentationParameters.MultiSampleCount, RenderTargetUsage.DiscardContents);
             
 
             small_font = Content.Load<SpriteFont>("SmallFont");
@@ -573,7 +573,7 @@ namespace Evade
             }
             else
             {
-                this.input.SetControllerVibration(PlayerIndex.One, 0f, 0f);
+                this.input.SetControllerVibration(0, 0f, 0f);
 
                 // The hub (level 0) is not paused on focus loss.
                 if (game_state == GameState.GS_GAMEPLAY && global.level_num > 0)

@@ -22,6 +22,7 @@ namespace Evade
         public static int MAX_LEVELS = 50;
 
         public const float FRAMETIME = 1.0f / 60.0f;
+        public const float FRAME_TIME_30 = 1.0f / 30.0f;
 
         public const float TOP_BORDER = 50;
 	    public const float SIDE_BORDER = 100;
@@ -817,7 +818,7 @@ namespace Evade
             {
                 // A TITLE element's anim_state holds the running level time. The id is -1 when no
                 // timer exists.
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
                 return level_stats[level_num - 1].NewTimeStars(uie.anim_state);
             }
             else
@@ -838,7 +839,7 @@ namespace Evade
 
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
                 return level_stats[level_num - 1].AddNewTime(uie.anim_state);
             }
             else
@@ -851,7 +852,7 @@ namespace Evade
 	    {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
                 return ConvertFloatToTime(uie.anim_state);
             }
             else
@@ -864,7 +865,7 @@ namespace Evade
         {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
                 return uie.anim_state;
             }
             else
@@ -901,7 +902,7 @@ namespace Evade
 	    {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
 
                 uie.timer_paused = (!uie.timer_paused);
             }
@@ -911,7 +912,7 @@ namespace Evade
 	    {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
 
                 uie.anim_state = 0.0f;
 			    uie.timer_paused = true;
@@ -922,7 +923,7 @@ namespace Evade
 	    {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
 
                 uie.anim_state3 = 1.0f;
             }
@@ -932,7 +933,7 @@ namespace Evade
 	    {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
 
                 // Each flash adds 0.7, capped at 1.
                 uie.anim_state = Math.Min(uie.anim_state + 0.7f, 1.0f);	
@@ -943,7 +944,7 @@ namespace Evade
 	    {
             if (id >= 0)
             {
-                UIElement uie = ui_manager[(int)UIElementManager.UIType.TITLE].ui_element[id];
+                UIElement uie = ui_manager[(int)UILayerTypes.FRONT].ui_element[id];
 
                 uie.anim_state = time;
                 uie.anim_state2 = 1.0f;

@@ -46,37 +46,37 @@ namespace Evade
             // Types not listed here keep texture_index 0.
             switch (type)
             {
-                case ParticleType.EXPLOSION_DOT:
+                case ParticleType.fleck:
                     texture_index = 15;
                     break;
-                case ParticleType.WATER_DOT:
+                case ParticleType.light:
                     texture_index = 17;
                     break;
-                case ParticleType.EXPLOSION_RING:
+                case ParticleType.spark:
                     texture_index = 26;
                     break;
-                case ParticleType.INVERTED_RING:
+                case ParticleType.edge_particle:
                     texture_index = 11;
                     break;
-                case ParticleType.EXPLOSION_BLOB:
+                case ParticleType.pickup:
                     texture_index = 17;
                     break;
-                case ParticleType.ARC_FADED:
+                case ParticleType.upper_dust:
                     texture_index = 30;
                     break;
-                case ParticleType.SWIRL:
+                case ParticleType.rising_dust:
                     texture_index = 31;
                     break;
-                case ParticleType.ARROW:
+                case ParticleType.damage_dot:
                     texture_index = 32;
                     break;
-                case ParticleType.LIGHT_BEAMS:
+                case ParticleType.glow_dot:
                     texture_index = 27;
                     break;
-                case ParticleType.DISTORTION_BLOB:
+                case ParticleType.normal_render:
                     texture_index = 51;
                     break;
-                case ParticleType.DISTORTION_RING:
+                case ParticleType.normal_render2:
                     texture_index = 53;
                     break;
             }

@@ -6,20 +6,20 @@ namespace Evade
 {
     public enum ParticleType
     {
-        EXPLOSION_DOT=0,
-        EXPLOSION_BLOB,
-        EXPLOSION_RING,
-        INVERTED_RING,
-        ARC_FADED,
-        SWIRL,
-        ARROW,
-        WATER_DOT,
-        LIGHT_BEAMS,
-        DISTORTION_BLOB,
-        DISTORTION_RING,
+        fleck=0,
+        pickup,
+        spark,
+        edge_particle,
+        upper_dust,
+        rising_dust,
+        damage_dot,
+        light,
+        glow_dot,
+        normal_render,
+        normal_render2,
         /// <summary>
         /// Equals 11, one per member above, since values run 0 to 10.
         /// </summary>
-        NUM_PARTICLE_TYPES,
+        count,
     }
 }

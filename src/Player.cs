@@ -215,7 +215,7 @@ namespace Evade
         /// Starts a rumble pattern at strength s. With replace set, an active shake of the same
         /// type restarts in place instead of taking a new slot.
         /// </summary>
-        public void PlayShake(VibrationType vt, float s, bool replace)
+        public void PlayShake(VibrationType vt, float s, bool replace = false)
         {
             if (replace)
             {
@@ -276,7 +276,7 @@ namespace Evade
 
                         // Time advances by a fixed frame step, not by real elapsed time, so
                         // pattern timing follows the frame rate.
-                        shake_time[i] += Global.FRAME_TIME;
+                        shake_time[i] += Global.FRAMETIME;
                     }
                     else
                     {
@@ -496,7 +496,7 @@ namespace Evade
                 // The warp rate is 4 frames' worth at the ends (warp_time 0 or 1) and 1 at the
                 // midpoint (0.5), so the warp slows in the middle. warp_time runs from 1 down to 0
                 // and is clamped at 0 so the finish test below fires exactly once.
-                warp_time = Math.Max(0f, warp_time - Global.FRAME_TIME * (4f - 6f * Math.Abs(0.5f - warp_time)));
+                warp_time = Math.Max(0f, warp_time - Global.FRAMETIME * (4f - 6f * Math.Abs(0.5f - warp_time)));
                 
                 // At warp_time 1 the position is warp_pos1; at 0 it is warp_pos2.
                 position = warp_pos1 * warp_time + warp_pos2 * (1f - warp_time);
@@ -526,7 +526,7 @@ namespace Evade
                     Vector2 temp_v = Vector2.Zero;
                     // The spawn fade-in takes 2 seconds at 0.5 alpha per second. Particles
                     // converge from a radius that shrinks from 180 down to 30.
-                    alpha = Math.Min(1f, alpha + Global.FRAME_TIME * 0.5f);
+                    alpha = Math.Min(1f, alpha + Global.FRAMETIME * 0.5f);
                     float radius = (1.2f - alpha) * 150f;
                     for (int i = 0; i < 2; i++)
                     {
@@ -605,7 +605,7 @@ namespace Evade
                     // power state
                     if (power_time > 0f)
                     {
-                        power_time = Math.Max(0f, power_time - Global.FRAME_TIME);
+                        power_time = Math.Max(0f, power_time - Global.FRAMETIME);
                         if (power_time == 0f)
                         {
                             global.particle_manager[ 2].CreateParticles(position, 2, 0.3f, 0.4f, 0.02f, 0.035f, 2f, 3f, global.C_friendly1, global.C_friendly0, 1.2f, 1.8f);
@@ -636,7 +636,7 @@ namespace Evade
                             global.particle_manager[2].CreateParticles(position, 1, 0.3f, 0.35f, 0.02f, 0.025f, 3f, 3.5f, global.C_friendly1, global.C_friendly0, 0.8f * fmm, 1f * fmm);
                             global.CreateExplosion(position, 400f * fmm, 0f, 1f * fmm, 1f, Color.White);
                         }
-                        global.player_fade = Math.Max(0f, global.player_fade - Global.FRAME_TIME);
+                        global.player_fade = Math.Max(0f, global.player_fade - Global.FRAMETIME);
                     }
 
 
@@ -671,7 +671,7 @@ namespace Evade
         /// </summary>
         public void UpdateAnimation()
         {
-            blink_timer = Math.Max(0f, blink_timer - Global.FRAME_TIME);
+            blink_timer = Math.Max(0f, blink_timer - Global.FRAMETIME);
             if (blink_timer <= 0f)
             {
                 blinking = true;

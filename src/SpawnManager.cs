@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 
-using EvadeRush;
 
 namespace Evade
 {

@@ -104,12 +104,12 @@ namespace Evade
             if (fade_in)
             {
                 if (alpha < 1)
-                    alpha = Math.Min(1, alpha + fade_speed * Global.DELTA_T);
+                    alpha = Math.Min(1, alpha + fade_speed * Global.FRAMETIME);
             }
             else
             {
                 if (alpha > 0)
-                    alpha = Math.Max(0, alpha - fade_speed * Global.DELTA_T);
+                    alpha = Math.Max(0, alpha - fade_speed * Global.FRAMETIME);
                 else if (fade_die && alive)
                 {
                     alive = false;
@@ -125,7 +125,7 @@ namespace Evade
                     if (!timer_paused)
                     {
                         int old_anim = (int)anim_state;
-                        anim_state += Global.DELTA_T;
+                        anim_state += Global.FRAMETIME;
                         // Caps the timer just under 100 seconds so the shown value never rolls
                         // past two digits; once capped, the integer part no longer changes and no
                         // more ticks play.
@@ -150,8 +150,8 @@ namespace Evade
                     }
                     // Both flashes decay even while paused, so a flash that is already running
                     // still fades out after the timer stops.
-                    anim_state3 = Math.Max(0, anim_state3 - 2.0f * Global.DELTA_T);
-                    anim_state4 = Math.Max(0, anim_state4 - 2.0f * Global.DELTA_T);
+                    anim_state3 = Math.Max(0, anim_state3 - 2.0f * Global.FRAMETIME);
+                    anim_state4 = Math.Max(0, anim_state4 - 2.0f * Global.FRAMETIME);
                     break;
                 case UIElementType.TRIAL_TIMER:
                     {
@@ -181,39 +181,39 @@ namespace Evade
                     }
                     break;
                 case UIElementType.COUNTER:
-                    anim_state = Math.Max(0, anim_state - 3.0f * Global.DELTA_T);
+                    anim_state = Math.Max(0, anim_state - 3.0f * Global.FRAMETIME);
                     break;
                 case UIElementType.LEVEL_TITLE:
                     // The level title grows by 0.1 per second and starts fading at 0.2, so it
                     // lives about two seconds plus the fade time.
-                    anim_state += 0.1f * Global.DELTA_T;
+                    anim_state += 0.1f * Global.FRAMETIME;
                     if (anim_state > 0.2f)
                         FadeAndDie();
                     break;
                 case UIElementType.COMPLETION_TITLE:
                     if (anim_state < 0.5f)
-                        anim_state += 0.2f * Global.DELTA_T * (0.5f - anim_state);
+                        anim_state += 0.2f * Global.FRAMETIME * (0.5f - anim_state);
                     break;
                 case UIElementType.MAIN_TITLE:
                     // The phase wraps at 2π so the float does not grow without bound; anim_state
                     // then swings between -1 and 1.
-                    anim_state2 = (anim_state2 + 3.0f * Global.DELTA_T) % (float)(Math.PI * 2);
+                    anim_state2 = (anim_state2 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
                     anim_state = (float)Math.Sin(anim_state2);
                     break;
                 case UIElementType.MULTI_BUTTON:
-                    anim_state2 = Math.Max(0.0f, anim_state2 - 3.0f * Global.DELTA_T);
-                    anim_state4 = (anim_state4 + 3.0f * Global.DELTA_T) % (float)(Math.PI * 2);
+                    anim_state2 = Math.Max(0.0f, anim_state2 - 3.0f * Global.FRAMETIME);
+                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
                     anim_state3 = (float)Math.Sin(anim_state4);
                     break;
                 case UIElementType.MEDAL_TIMES:
                 case UIElementType.MEDAL_COUNT:
-                    anim_state2 = Math.Max(0.0f, anim_state2 - 2.0f * Global.DELTA_T);
-                    anim_state4 = (anim_state4 + 3.0f * Global.DELTA_T) % (float)(Math.PI * 2);
+                    anim_state2 = Math.Max(0.0f, anim_state2 - 2.0f * Global.FRAMETIME);
+                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
                     anim_state3 = (float)Math.Sin(anim_state4);
                     break;
                 case UIElementType.BUTTON_POPUP2:
                 case UIElementType.TITLE_POPUP:
-                    anim_state4 = (anim_state4 + 3.0f * Global.DELTA_T) % (float)(Math.PI * 2);
+                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
                     anim_state3 = (float)Math.Sin(anim_state4);
                     break;
                 // Black text starts fading out on its first update, so it shows only for the
@@ -224,7 +224,7 @@ namespace Evade
                 case UIElementType.BONUS_LOCK_POPUP:
                     // anim_state4 is the lifetime the caller set, measured in units that advance
                     // at 0.5 per second; a lifetime of 1 lasts two seconds.
-                    anim_state3 += 0.5f * Global.DELTA_T;
+                    anim_state3 += 0.5f * Global.FRAMETIME;
                     if (anim_state3 > anim_state4)
                         FadeAndDie();
                     break;
