@@ -36,7 +36,7 @@ internal static unsafe class StartupHook
     [DllImport("libc", EntryPoint = "dlopen")]
     static extern IntPtr dlopen(string path, int flags);
 
-    static string last_vibration = "0.0 0.0";
+    internal static string last_vibration = "0.0 0.0";
 
     public static void Initialize()
     {
@@ -78,7 +78,14 @@ internal static unsafe class StartupHook
         return 0;
     }
 
-    static void Run(string[] lines)
+    static IntPtr joystick;
+    static delegate* unmanaged<IntPtr, int, short, int> setAxis;
+    static delegate* unmanaged<IntPtr, int, byte, int> setButton;
+
+    /// <summary>
+    /// Waits until the game has initialised SDL, then attaches the pad to it.
+    /// </summary>
+    internal static void Attach()
     {
         IntPtr sdl;
         while ((sdl = FindSdl()) == IntPtr.Zero)
@@ -89,8 +96,8 @@ internal static unsafe class StartupHook
 
         var attach = (delegate* unmanaged<VirtualJoystickDesc*, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickAttachVirtualEx");
         var open = (delegate* unmanaged<int, IntPtr>)NativeLibrary.GetExport(sdl, "SDL_JoystickOpen");
-        var setAxis = (delegate* unmanaged<IntPtr, int, short, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickSetVirtualAxis");
-        var setButton = (delegate* unmanaged<IntPtr, int, byte, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickSetVirtualButton");
+        setAxis = (delegate* unmanaged<IntPtr, int, short, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickSetVirtualAxis");
+        setButton = (delegate* unmanaged<IntPtr, int, byte, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickSetVirtualButton");
 
         VirtualJoystickDesc desc = new VirtualJoystickDesc
         {
@@ -101,9 +108,30 @@ internal static unsafe class StartupHook
             name = Marshal.StringToHGlobalAnsi("Virtual Pad"),
             Rumble = (IntPtr)(delegate* unmanaged<IntPtr, ushort, ushort, int>)&Rumble,
         };
-        int device = attach(&desc);
-        IntPtr joystick = open(device);
+        joystick = open(attach(&desc));
         Console.WriteLine("pad attached");
+    }
+
+    /// <summary>
+    /// Sets one control: a button to down (non-zero) or up, or an axis to a value.
+    /// </summary>
+    internal static void Set(string control, float value)
+    {
+        int b = Array.IndexOf(buttons, control);
+        int a = Array.IndexOf(axes, control);
+        if (b >= 0)
+            setButton(joystick, b, (byte)(value != 0 ? 1 : 0));
+        else if (a >= 4)
+            setAxis(joystick, a, (short)Math.Clamp(-32768 + value * 65535, -32768, 32767));
+        else if (a >= 0)
+            setAxis(joystick, a, (short)Math.Clamp((a % 2 == 1 ? -value : value) * 32767, -32768, 32767));
+        else
+            throw new ArgumentException("Unknown control: " + control);
+    }
+
+    static void Run(string[] lines)
+    {
+        Attach();
 
         DateTime start = DateTime.UtcNow;
         foreach (string raw in lines)
@@ -119,16 +147,7 @@ internal static unsafe class StartupHook
             if (wait > TimeSpan.Zero)
                 Thread.Sleep(wait);
 
-            int b = Array.IndexOf(buttons, step[1]);
-            int a = Array.IndexOf(axes, step[1]);
-            if (b >= 0)
-                setButton(joystick, b, (byte)(value != 0 ? 1 : 0));
-            else if (a >= 4)
-                setAxis(joystick, a, (short)Math.Clamp(-32768 + value * 65535, -32768, 32767));
-            else if (a >= 0)
-                setAxis(joystick, a, (short)Math.Clamp((a % 2 == 1 ? -value : value) * 32767, -32768, 32767));
-            else
-                throw new ArgumentException("Unknown control: " + step[1]);
+            Set(step[1], value);
             Console.WriteLine(FormattableString.Invariant($"pad {at:0.00} {step[1]} {value}"));
         }
     }
