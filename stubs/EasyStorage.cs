@@ -57,7 +57,7 @@ namespace EasyStorage
             if (prompted)
             {
                 prompted = false;
-                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), containerName);
+                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), containerName);
                 Directory.CreateDirectory(folder);
                 DeviceSelected?.Invoke(this, EventArgs.Empty);
             }

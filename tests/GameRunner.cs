@@ -20,7 +20,10 @@ namespace Evade.Tests
         public readonly EvadeGame game;
         public readonly Global global;
         private readonly List<Func<bool>> steps = new List<Func<bool>>();
-        private readonly string saves;
+        /// <summary>
+        /// Where this game's storage device keeps its folder.
+        /// </summary>
+        public readonly string saves;
 
         /// <summary>
         /// A new game; trial unless paid is set, saving under a folder of its own.
