@@ -38,9 +38,14 @@ namespace Evade.Tests
             global = (Global)typeof(EvadeGame).GetField("global", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
             // The game's timers count updates, not time, so the tests need not wait for vsync.
             ((GraphicsDeviceManager)typeof(EvadeGame).GetField("graphics", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).SynchronizeWithVerticalRetrace = false;
-            if (kept.Count == 0)
-                Do(StartupHook.Attach).Wait(2);
+            if (!pad_attached)
+                Do(() => { StartupHook.Attach(); pad_attached = true; }).Wait(2);
         }
+
+        /// <summary>
+        /// The pad is attached once, to the first game that runs, and stays for the next ones.
+        /// </summary>
+        private static bool pad_attached;
 
         /// <summary>
         /// Software rendering is slow: most tests skip drawing.
@@ -132,8 +137,7 @@ namespace Evade.Tests
         public void Dispose()
         {
             // The game is neither disposed nor let go: MonoGame would quit SDL with it and could
-            // not open a window again in this process, and its finalizer would do the same. The
-            // pad stays attached for the next game.
+            // not open a window again in this process, and its finalizer would do the same.
             kept.Add(game);
             Guide.IsTrialMode = true;
             if (Directory.Exists(saves))
