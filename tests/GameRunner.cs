@@ -108,6 +108,18 @@ namespace Evade.Tests
                 .Until(() => global.level_num == level && game.sub_state == 2);
         }
 
+        /// <summary>
+        /// In a level: moves (starting the timer), then counts every dot collected, until the
+        /// completion menu is up.
+        /// </summary>
+        public Play CompleteLevel()
+        {
+            return Do(() => StartupHook.Set("LeftX", 1)).Until(() => global.player_moved == 2).Wait(20)
+                .Do(() => StartupHook.Set("LeftX", 0))
+                .Do(() => global.dots_collected = global.dots_total)
+                .Until(() => game.sub_state == 5);
+        }
+
         public UIElement[] Ui(int layer, UIElementType type)
         {
             return global.ui_manager[layer].ui_element.Where(e => e.alive && e.type == type).ToArray();

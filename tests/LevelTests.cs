@@ -96,10 +96,7 @@ namespace Evade.Tests
             {
                 UIElement completion = null;
                 play.ToLevel(2)
-                    .Do(() => StartupHook.Set("LeftX", 1)).Until(() => play.global.player_moved == 2).Wait(20)
-                    .Do(() => StartupHook.Set("LeftX", 0))
-                    .Do(() => play.global.dots_collected = play.global.dots_total)
-                    .Until(() => play.game.sub_state == 5)
+                    .CompleteLevel()
                     .Do(() => completion = play.Ui(1, UIElementType.COMPLETION_TITLE).Single())
                     .Press("A")
                     .Until(() => play.global.level_num == 3 && play.game.sub_state == 2)

@@ -37,10 +37,7 @@ namespace Evade.Tests
             using (Play play = new Play())
             {
                 play.ToLevel(3)
-                    .Do(() => StartupHook.Set("LeftX", 1)).Until(() => play.global.player_moved == 2).Wait(20)
-                    .Do(() => StartupHook.Set("LeftX", 0))
-                    .Do(() => play.global.dots_collected = play.global.dots_total)
-                    .Until(() => play.game.sub_state == 5)
+                    .CompleteLevel()
                     .Press("Y")
                     .Until(() => play.global.level_num == 0 && play.game.sub_state == 2).Wait(30)
                     .Run();

@@ -8,7 +8,6 @@
 // right positive as XNA reads them; LeftTrigger RightTrigger, 0..1) take -1..1. Each step applied
 // and each vibration the game sets is printed to standard output.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
