@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 
@@ -11,6 +12,8 @@ namespace Evade
         WaveBank waves;
         public Global global;
         Cue musicCue;
+        // The cue each name last started through PlayCue, so StopCue can stop it.
+        Dictionary<String, Cue> playedCues = new Dictionary<String, Cue>();
         public bool enabled = true;
 
         public AudioManager(Game game, String settingsFile, String waveBankFile, String soundBankFile, Global g)
@@ -47,16 +50,18 @@ namespace Evade
         public void PlayCue(String cueName)
         {
             if (global.option_sfx)
-                sounds.PlayCue(cueName);
+            {
+                Cue tempCue = GetCue(cueName);
+                tempCue.Play();
+                playedCues[cueName] = tempCue;
+            }
         }
 
         public void StopCue(String cueName)
         {
-            Cue tempCue = GetCue(cueName);
-
-            // GetCue returns a new cue instance from the bank, so stopping it does not stop cues
-            // started by PlayCue.
-            tempCue.Stop(AudioStopOptions.Immediate);
+            Cue tempCue;
+            if (playedCues.TryGetValue(cueName, out tempCue))
+                tempCue.Stop(AudioStopOptions.Immediate);
         }
 
         public void PlayMusic(String cueName)

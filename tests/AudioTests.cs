@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
 namespace Evade.Tests
@@ -27,6 +30,22 @@ namespace Evade.Tests
                 Assert.Equal(5, Named("UpdateFilter").Length);
                 foreach (string variable in Named("UpdateFilter"))
                     audio.UpdateFilter(variable, 50f);
+            }
+        }
+
+        [Fact]
+        public void StopCueStopsTheSoundPlayCueStarted()
+        {
+            using (Play play = new Play())
+            {
+                AudioManager audio = play.global.audio;
+                // The engine's own list of the cues it plays.
+                var active = (List<Cue>)typeof(AudioEngine).GetField("ActiveCues", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audio.engine);
+                audio.PlayCue("power_loop");
+                Assert.Contains(active, cue => cue.Name == "power_loop" && cue.IsPlaying);
+
+                audio.StopCue("power_loop");
+                Assert.DoesNotContain(active, cue => cue.Name == "power_loop" && cue.IsPlaying);
             }
         }
     }
