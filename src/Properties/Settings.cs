@@ -7,7 +7,7 @@ namespace Evade.Properties
     /// <summary>
     /// Empty partial of the generated settings class, with a placeholder for a save hook.
     /// </summary>
-    internal sealed class Settings
+    internal sealed partial class Settings
     {
 
         public Settings()
