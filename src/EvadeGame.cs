@@ -779,10 +779,10 @@ namespace Evade
                         if (global.level_num > 0 && global.trial_mode && !showed_trial_message)
                         {
                             int trial_msg = global.ui_manager[1].CreateUIElement(Global.SCREEN_CENTER + Vector2.UnitY * 100, 8000, UIElementType.BONUS_LOCK_POPUP);
-                            global.ui_manager[1].ui_element[trial_msg].display_string = "TIMER DOESN'T START UNTIL YOU MOVE";
 
                             if (trial_msg > -1)
                             {
+                                global.ui_manager[1].ui_element[trial_msg].display_string = "TIMER DOESN'T START UNTIL YOU MOVE";
                                 global.ui_manager[1].ui_element[trial_msg].anim_state3 = 0f;
                                 global.ui_manager[1].ui_element[trial_msg].anim_state4 = 3.5f;
                             }
@@ -932,10 +932,10 @@ namespace Evade
                             if (UnlockExtremeLevels())
                             {
                                 int unlock_message = global.ui_manager[1].CreateUIElement(Global.SCREEN_CENTER + Vector2.UnitY * 180, 8000, UIElementType.BONUS_LOCK_POPUP);
-                                global.ui_manager[1].ui_element[unlock_message].display_string = "EXTREME LEVELS UNLOCKED!";
 
                                 if (unlock_message > -1)
                                 {
+                                    global.ui_manager[1].ui_element[unlock_message].display_string = "EXTREME LEVELS UNLOCKED!";
                                     global.ui_manager[1].ui_element[unlock_message].anim_state3 = 0f;
                                     global.ui_manager[1].ui_element[unlock_message].anim_state4 = 1.5f;
                                 }

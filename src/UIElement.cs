@@ -116,6 +116,7 @@ namespace Evade
                     // The owner index must point at an existing ui_manager entry, because its
                     // element count is kept in step with the elements that are alive.
                     global.ui_manager[owner].num_elements--;
+                    global.ui_manager[owner].FindNextElement();
                 }
             }
 
