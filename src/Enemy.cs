@@ -568,7 +568,7 @@ namespace Evade
 
     public void CollideWithPlayers()
     {
-      for (int j = 0; j < PlayerManager.MAX_PLAYERS; ++j)
+      for (int j = 0; j < PlayerManager.MAX_PLAYERS && alive; ++j)
       {
         if (global.player_manager.player[j].alive && !global.player_manager.player[j].warping)
         {

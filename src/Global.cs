@@ -484,18 +484,19 @@ namespace Evade
             Vector2 distance = pos - player_manager.player[0].position;
             Vector2 distance2;
 
-            // If player 0 is dead, index 1 is chosen whenever the alive test fails. This path
-            // assumes at least two players exist.
+            // While no live player has been found, index 1 is chosen whenever the alive test
+            // fails. This path assumes at least two players exist.
             for (int i = 1; i < player_manager.num_players; i++)
             {
                 distance2 = pos - player_manager.player[i].position;
                  // If player is alive, and closer than the previous player
-                if ((player_manager.player[i].alive) && (distance.LengthSquared() > distance2.LengthSquared()))
+                if ((player_manager.player[i].alive) && (distance.LengthSquared() > distance2.LengthSquared() || !player_manager.player[closest].alive))
                 {
+                    distance = distance2;
                     closest = i;
                 }
-                // If the first player is not alive, and the second player is
-                else if ((player_manager.player[0].alive) == false)
+                // If no live player has been found yet
+                else if ((player_manager.player[closest].alive) == false)
                 {
                     closest = 1;
                 }
@@ -510,6 +511,8 @@ namespace Evade
             Vector2 distance2;
 
             float closest = distance.Length();
+            // The player that closest was measured to.
+            int closest_id = 0;
 
             float temp;
 
@@ -519,9 +522,10 @@ namespace Evade
                 temp = distance2.Length();
                 // If player is alive, and closer than the previous player
                 if ((player_manager.player[i].alive && (closest > temp)) ||
-                    ((player_manager.player[0].alive == false) && player_manager.player[i].alive))
+                    ((player_manager.player[closest_id].alive == false) && player_manager.player[i].alive))
                 {
                     closest = temp;
+                    closest_id = i;
                 }
             }
 
@@ -539,15 +543,15 @@ namespace Evade
             {
                 distance2 = pos - player_manager.player[i].position;
                     // If player is alive, and closer than the previous player
-                    if ((player_manager.player[i].alive) && (distance.LengthSquared() > distance2.LengthSquared()))
+                    if ((player_manager.player[i].alive) && (distance.LengthSquared() > distance2.LengthSquared() || !player_manager.player[closest].alive))
                     {
-                        // Unlike ClosestPlayerPosition, this keeps the best distance so far, so
-                        // each player is compared against the nearest found, not against player 0.
+                        // This keeps the best distance so far, so each player is compared against
+                        // the nearest found, not against player 0.
                         distance = distance2;
                         closest = i;
                     }
-                    // If the first player is not alive, and the second player is
-                    else if ((player_manager.player[0].alive) == false)
+                    // If no live player has been found yet
+                    else if ((player_manager.player[closest].alive) == false)
                     {
                         closest = 1;
                     }
