@@ -175,7 +175,7 @@ namespace Evade
       }
 
       // Normalize the distance
-      if (min_dist < 900000)
+      if (min_dist < 1e+6f)
       {
         best.Normalize();
       }

@@ -38,6 +38,7 @@ namespace Evade
                 item[a].alive = false;
             }
             num_items = 0;
+            next_item = 0;
         }
         /// <summary>
         /// Returns the slot index used, or -1 when all MAX_ITEMS slots are taken.
@@ -137,6 +138,7 @@ namespace Evade
                     {
                         item[a].alive = false;
                         this.num_items--;
+                        FindNextItem();
                         global.dots_total--;
                         break;
                     }

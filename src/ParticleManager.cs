@@ -107,8 +107,8 @@ namespace Evade
             }
         }
         /// <summary>
-        /// Particles move left or right with a random speed, decay and size. The spawn point p is
-        /// computed but Create gets pos, so every particle starts at pos.
+        /// Particles move left or right with a random speed, decay and size, each starting at the
+        /// spawn point p.
         /// </summary>
         public void CreateSpreadHParticles(Vector2 pos, float range, int cnt, float spd_min, float spd_max, float sz_min,
             float sz_max, float grw, float dcy_min, float dcy_max, Color c, float a)
@@ -122,14 +122,13 @@ namespace Evade
                 p = pos + (global.RandomUnitVector() * range);
                 dir = global.RandomBool() ? Vector2.UnitX : Vector2.UnitX * -1;
                 spd = global.RandomRange(spd_min, spd_max);
-                particle[next_particle].Create(pos, dir, spd, global.RandomRange(dcy_min, dcy_max), 0.008f, global.VectorToAngle(dir) + (float)Math.PI,
+                particle[next_particle].Create(p, dir, spd, global.RandomRange(dcy_min, dcy_max), 0.008f, global.VectorToAngle(dir) + (float)Math.PI,
                     0, Vector2.One * global.RandomRange(sz_min, sz_max), Vector2.One * grw, c, a);
                 next_particle = ++next_particle % MAX_PARTICLES;
             }
         }
         /// <summary>
-        /// Vertical counterpart of CreateSpreadHParticles: up or down instead of left or right,
-        /// with the same use of pos rather than p.
+        /// Vertical counterpart of CreateSpreadHParticles: up or down instead of left or right.
         /// </summary>
         public void CreateSpreadVParticles(Vector2 pos, float range, int cnt, float spd_min, float spd_max, float sz_min,
             float sz_max, float grw, float dcy_min, float dcy_max, Color c, float a)
@@ -142,7 +141,7 @@ namespace Evade
                 p = pos + (global.RandomUnitVector() * range);
                 dir = global.RandomBool() ? Vector2.UnitY : Vector2.UnitY * -1;
                 spd = global.RandomRange(spd_min, spd_max);
-                particle[next_particle].Create(pos, dir, spd, global.RandomRange(dcy_min, dcy_max), 0.008f, global.VectorToAngle(dir) + (float)Math.PI,
+                particle[next_particle].Create(p, dir, spd, global.RandomRange(dcy_min, dcy_max), 0.008f, global.VectorToAngle(dir) + (float)Math.PI,
                     0, Vector2.One * global.RandomRange(sz_min, sz_max), Vector2.One * grw, c, a);
                 next_particle = ++next_particle % MAX_PARTICLES;
             }
