@@ -111,7 +111,7 @@ namespace Evade
             focus = Global.ARENA_CENTER;
             // Fits the whole arena into a 1280x720 screen with a 10% margin. The smaller of the
             // two ratios is used so that neither axis is clipped.
-            zoom_scale = Math.Min(720 / global.arena_height, 1280 / global.arena_width)*0.9f;
+            zoom_scale = Math.Min(Global.VIEWPORT_HEIGHT / global.arena_height, Global.VIEWPORT_WIDTH / global.arena_width)*0.9f;
             zoom_center = screen_center - focus * zoom_scale +shake*zoom_scale;
 
             // scale_mod is applied only for this frame's blend; scale is restored at the end so
@@ -218,7 +218,7 @@ namespace Evade
 
                     // Advances by a fixed 1/60 s per call, so shake duration depends on the frame
                     // rate, not real elapsed time.
-                    shake_time[i] += 0.01666666667f;
+                    shake_time[i] += Global.FRAMETIME;
                 }
             }
         }

@@ -70,11 +70,11 @@ namespace Evade
       avoid_bonus = 0;
       bounce = 0.75f;
       aware_recover = 0.01f;
-      randomizer = global.RandomRange(0.0f, 0.5235988f);
-      behavior_timer = global.RandomRange(0.0f, 0.7853982E0f);
+      randomizer = global.RandomRange(0.0f, Global.DEGREES_30);
+      behavior_timer = global.RandomRange(0.0f, MathHelper.PiOver4);
       behavior_timer2 = global.RandomRange(0.1f, 0.2f);
       pulse_out = 1.0f;
-      pulse_offset = global.RandomRange(0.0f, 6.2831855f);
+      pulse_offset = global.RandomRange(0.0f, MathHelper.TwoPi);
 
       friction.X = 0.03f;
       friction.Y = 0.01f;
@@ -163,7 +163,7 @@ namespace Evade
       aware = Math.Min(aware + aware_recover, 1.0f);
 
       // Pulse advances faster with speed and wraps at 2*pi.
-      pulse_offset = (pulse_offset + 0.005f + 0.03f * speed) % (6.2831855f);
+      pulse_offset = (pulse_offset + 0.005f + 0.03f * speed) % MathHelper.TwoPi;
       pulse_out = 1.0f + 0.1f * (float)Math.Sin(pulse_offset);
 
       // Bonus decays by 0.03 a frame and is capped at 0.5; PushEnemies builds it up while crowded.
@@ -217,7 +217,7 @@ namespace Evade
         // Get target angle
         // Subtract angle by Atan2 to get correct orientation for enemies pointing left
         // New Angle
-        float na = global.VectorToAngle(direction) + 3.1415927f;
+        float na = global.VectorToAngle(direction) + MathHelper.Pi;
         
         // Get the angle difference
         float da = global.AngleDiff(na, rotation);
@@ -235,7 +235,7 @@ namespace Evade
         }
 
         // Update rotation
-        rotation = (rotation - da) % 6.2831855f;
+        rotation = (rotation - da) % MathHelper.TwoPi;
       }
     }
 
@@ -315,8 +315,8 @@ namespace Evade
     public void MoveTowardsPlayerSide(float strength, float dist)
     {
       Player player = global.ClosestPlayer(position);
-      Vector2 pos1 = player.position + global.AngleToVector(player.rotation + 1.5707964f) * dist;
-      Vector2 pos2 = player.position + global.AngleToVector(player.rotation - 1.5707964f) * dist;
+      Vector2 pos1 = player.position + global.AngleToVector(player.rotation + MathHelper.PiOver2) * dist;
+      Vector2 pos2 = player.position + global.AngleToVector(player.rotation - MathHelper.PiOver2) * dist;
 
       // Calc difference
       Vector2 diff1 = pos1 - position;
@@ -350,7 +350,7 @@ namespace Evade
 
     public void MoveCircular(float speed, float rot)
     {
-      randomizer = (randomizer + rot) % (6.2831855f);
+      randomizer = (randomizer + rot) % MathHelper.TwoPi;
       Vector2 diff = global.AngleToVector(randomizer);
       AddMotion(diff * speed);
     }
@@ -358,7 +358,7 @@ namespace Evade
     public void MoveDirectionRandom(float speed, float min_time, float max_time)
     {
       // Check for new target:
-      behavior_timer -= 0.0166666666666666f;
+      behavior_timer -= Global.FRAMETIME;
       if (behavior_timer < 0)
       {
         move_target.X = global.RandomRange(100.0f, 1180.0f);
@@ -381,7 +381,7 @@ namespace Evade
       {
         // Near the target the timer drains faster, up to 50 extra frames' worth per frame at zero
         // distance.
-        behavior_timer -= ((50.0f - d) * 0.0166666666666666f);
+        behavior_timer -= ((50.0f - d) * Global.FRAMETIME);
       }
     }
 
@@ -411,7 +411,7 @@ namespace Evade
       }
 
       // Update rotation
-      rotation = (rotation - da) % 6.2831855f;
+      rotation = (rotation - da) % MathHelper.TwoPi;
     }
 
     public void MoveForwardRange(float strength, float dist)
@@ -431,11 +431,11 @@ namespace Evade
       float rot = rotation;
       if (left)
       {
-        rot += 1.5707964f + global.RandomRange(randomness, -randomness);
+        rot += MathHelper.PiOver2 + global.RandomRange(randomness, -randomness);
       }
       else
       {
-        rot -= 1.5707964f + global.RandomRange(randomness, -randomness);
+        rot -= MathHelper.PiOver2 + global.RandomRange(randomness, -randomness);
       }
 
       Vector2 vec = global.AngleToVector(rot);
@@ -445,7 +445,7 @@ namespace Evade
     // Adds to the rotation
     public void AddRotation(float rot)
     {
-      rotation = (rotation + rot) % 6.2831855f;
+      rotation = (rotation + rot) % MathHelper.TwoPi;
     }
 
     // Move player within a specified range template

@@ -138,11 +138,11 @@ namespace Evade
       // the level is ending, and back over about 60 frames otherwise.
       if ( (global.player_power && global.player_manager.player[0].power_time > 1.0f) || global.end_level )
       {
-        global.enemy_fade = Math.Min(1.0f, global.enemy_fade + 0.0333333333333333f);
+        global.enemy_fade = Math.Min(1.0f, global.enemy_fade + Global.FRAME_TIME_30);
       }
       else
       {
-        global.enemy_fade = Math.Max(0.0f, global.enemy_fade - 0.0166666666666666f);
+        global.enemy_fade = Math.Max(0.0f, global.enemy_fade - Global.FRAMETIME);
       }
 
       // Reset explosion counter

@@ -239,7 +239,7 @@ namespace Evade
             sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             Color c = global.C_friendly1;
-            c.A = (byte)250;
+            c.A = 250;
             Vector2 scale = Vector2.UnitX * 1.25f + Vector2.UnitY * 1.25f;
 
             this.sprite_batch.Draw(this.textures[40],
@@ -565,7 +565,7 @@ namespace Evade
                             global.PositionTransform(player_manager.player[i].position),
                             null,
                             c,
-                            player_manager.player[i].rotation + 0.2617994f + player_manager.player[i].wiggle_out * 0.5f,
+                            player_manager.player[i].rotation + Global.DEGREES_15 + player_manager.player[i].wiggle_out * 0.5f,
                             texture_centers[1],
                             this.global.ScaleTransform(scale_tmp * (0.975f + (float)Math.Sin(player_manager.player[i].pulse) * 0.025f)),
                             SpriteEffects.None,
@@ -594,7 +594,7 @@ namespace Evade
 
                     // The tail hangs behind the body (rotation + π) and swings with wiggle_out.
                     // The second segment chains 20 × scale further along wiggle_out2.
-                    dvec = global.AngleToVector(player_manager.player[i].rotation + 3.1415927f + player_manager.player[i].wiggle_out) * (player_manager.player[i].scale * 32f);
+                    dvec = global.AngleToVector(player_manager.player[i].rotation + MathHelper.Pi + player_manager.player[i].wiggle_out) * (player_manager.player[i].scale * 32f);
                     scale_tmp = player_manager.player[i].scale * 0.4f;
                     scale_tmp.X *= 0.7f;
                     sprite_batch.Draw(textures[16],
@@ -607,7 +607,7 @@ namespace Evade
                         SpriteEffects.None,
                         0f);
 
-                    dvec += global.AngleToVector(player_manager.player[i].rotation + 3.1415927f + player_manager.player[i].wiggle_out2) * (player_manager.player[i].scale * 20f);
+                    dvec += global.AngleToVector(player_manager.player[i].rotation + MathHelper.Pi + player_manager.player[i].wiggle_out2) * (player_manager.player[i].scale * 20f);
                     scale_tmp = player_manager.player[i].scale * 0.4f;
                     scale_tmp.X *= 0.4f;
                     sprite_batch.Draw(this.textures[16],
@@ -624,7 +624,7 @@ namespace Evade
                         (0.4f * player_manager.player[i].speed_squint);
                     // The eyes sit ±30° from the heading at 35.23 × scale. Their height shrinks
                     // with blink_fade and speed_squint.
-                    dvec = global.AngleToVector(player_manager.player[i].rotation + 0.5235988f + wiggle_squint) * (player_manager.player[i].scale * 35.23f);
+                    dvec = global.AngleToVector(player_manager.player[i].rotation + Global.DEGREES_30 + wiggle_squint) * (player_manager.player[i].scale * 35.23f);
                     scale_tmp = player_manager.player[i].scale * 0.2f * (1f - global.player_fade * 0.3f);
                     scale_tmp.X *= 1.5f;
                     scale_tmp.Y *= (player_manager.player[i].blink_fade * player_manager.player[i].speed_squint * 1.2f);
@@ -634,18 +634,18 @@ namespace Evade
                         global.PositionTransform(player_manager.player[i].position + dvec),
                         null,
                         c,
-                        player_manager.player[i].rotation + 0.7853982f + wiggle_squint,
+                        player_manager.player[i].rotation + MathHelper.PiOver4 + wiggle_squint,
                         this.texture_centers[16],
                         global.ScaleTransform(scale_tmp),
                         SpriteEffects.None,
                         0f);
 
-                    dvec = global.AngleToVector(player_manager.player[i].rotation - 0.5235988f + wiggle_squint) * (player_manager.player[i].scale * 35.23f);
+                    dvec = global.AngleToVector(player_manager.player[i].rotation - Global.DEGREES_30 + wiggle_squint) * (player_manager.player[i].scale * 35.23f);
                     sprite_batch.Draw(this.textures[16],
                         global.PositionTransform(player_manager.player[i].position + dvec),
                         null,
                         c,
-                        player_manager.player[i].rotation - 0.7853982f + wiggle_squint,
+                        player_manager.player[i].rotation - MathHelper.PiOver4 + wiggle_squint,
                         this.texture_centers[16],
                         global.ScaleTransform(scale_tmp),
                         SpriteEffects.None,

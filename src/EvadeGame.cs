@@ -334,8 +334,8 @@ namespace Evade
             Components.Add(new GamerServicesComponent(this));
             
             this.graphics = new GraphicsDeviceManager(this);
-            this.graphics.PreferredBackBufferWidth = 1280;
-            this.graphics.PreferredBackBufferHeight = 720;
+            this.graphics.PreferredBackBufferWidth = Global.VIEWPORT_WIDTH;
+            this.graphics.PreferredBackBufferHeight = Global.VIEWPORT_HEIGHT;
             graphics.SynchronizeWithVerticalRetrace = true;
             // The timers add a fixed 1/60 s per Update instead of using elapsed time. Durations
             // such as 2 s in state_timer therefore hold only while vsync keeps Update at 60 Hz.
@@ -591,7 +591,7 @@ namespace Evade
         public void ControlUpdate()
         {
             // A fixed step of 1/60 s per call. See the note on IsFixedTimeStep.
-            state_timer += 1f / 60f;
+            state_timer += Global.FRAMETIME;
 
             switch (sub_state)
             {
@@ -717,7 +717,7 @@ namespace Evade
 
             if (!global.paused)
             {
-                state_timer += 1f / 60f;
+                state_timer += Global.FRAMETIME;
                 switch (sub_state)
                 {
                     case 0:
@@ -1658,7 +1658,7 @@ namespace Evade
 
             // pulse wraps at 2π, and pulse_out stays in [0,1]. At 0.01 per update, a cycle takes
             // about 628 updates, roughly 10.5 s at 60 Hz.
-            pulse = (pulse + 0.01f) % 6.2831855f;
+            pulse = (pulse + 0.01f) % MathHelper.TwoPi;
             pulse_out = 0.5f + 0.5f * (float)Math.Sin(pulse);
 
             // The flash decays by 0.02 per update, from 1 to 0 in 50 updates, and is clamped to
@@ -1677,7 +1677,7 @@ namespace Evade
         /// </summary>
         public void WaterUpdate()
         {
-            light_timer -= 1f / 60f;
+            light_timer -= Global.FRAMETIME;
             if (light_timer <= 0f)
             {
                 // Example: a 1600 by 900 arena has a diagonal of about 1835.8. With no corner,

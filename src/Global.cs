@@ -289,9 +289,9 @@ namespace Evade
 		    // This only darkens. A brightness of 1 or more returns the colour unchanged.
 		    if(brightness < 1.0f)
 		    {
-			    result.R = (byte)((float)result.R * brightness);
-			    result.G = (byte)((float)result.G * brightness);
-			    result.B = (byte)((float)result.B * brightness);
+			    result.R = (byte)(result.R * brightness);
+			    result.G = (byte)(result.G * brightness);
+			    result.B = (byte)(result.B * brightness);
 		    }
 		    return result;
 	    }
@@ -325,7 +325,7 @@ namespace Evade
 	    public float RandomRange(float min, float max)
 	    {
 		    double r = random.NextDouble();
-		    r = (r * ((double)max - (double)min)) + (double)min;
+		    r = (r * ((double)max - min)) + min;
 		    return (float)r;
 	    }
 
@@ -564,8 +564,8 @@ namespace Evade
 	    public Vector2 GetCenter()
 	    {
 		    Vector2 vec = Vector2.Zero;
-		    vec.X = (float)(VIEWPORT_WIDTH / 2);
-		    vec.Y = (float)(VIEWPORT_HEIGHT / 2);
+		    vec.X = VIEWPORT_WIDTH / 2;
+		    vec.Y = VIEWPORT_HEIGHT / 2;
 		    return vec;
 	    }
 
@@ -618,11 +618,11 @@ namespace Evade
 		    Vector2 dot_pos = Vector2.Zero;
 		    // Both endpoints are included. For example, n = 5 from (0,0) to (100,0) places dots
 		    // every 25 units.
-		    Vector2 interval = (pos2 - pos1) / (float)Math.Max(1, n - 1);
+		    Vector2 interval = (pos2 - pos1) / Math.Max(1, n - 1);
 		    int temp;
 		    for(int i=0; i<n; i++)
 		    {
-			    dot_pos = pos1 + ((float)i*interval);
+			    dot_pos = pos1 + (i*interval);
 			    temp = item_manager.CreateItem(dot_pos, ItemType.DOT);
 			    if(i == 0 || i == n-1)
 			    {
@@ -795,7 +795,7 @@ namespace Evade
 		
 		    // The fraction is truncated, not rounded, to hundredths and zero-padded. For example,
 		    // 7.5 shows as "7.50" and 7.05 as "7.05"; float error can drop a hundredth.
-		    float temp = (float)(100.0f * (time - (int)time));
+		    float temp = 100.0f * (time - (int)time);
 		    int temp2 = ((int)temp);
 		    result = result + "." + ((temp2 < 10) ? "0" : "") + temp2;
 		
@@ -1064,7 +1064,7 @@ namespace Evade
             {
                 // Each frame while a track change is pending, the fade drops by 1/30, so a full
                 // fade from 1.0 to 0 takes about 30 frames, or half a second at 60 fps.
-                music_fade = Math.Max(0.0f, music_fade - 0.033333335f);
+                music_fade = Math.Max(0.0f, music_fade - FRAME_TIME_30);
 
                 // The switch happens once the effective volume reaches 0.1 or below. With
                 // music_volume at 1.0 that is after 27 steps; a lower music_volume switches
@@ -1081,7 +1081,7 @@ namespace Evade
             }
             else
             {
-                music_volume = Math.Min(1.0f, music_volume + 0.033333335f);
+                music_volume = Math.Min(1.0f, music_volume + FRAME_TIME_30);
             }
             // The applied volume is always the product of both factors, so either one at zero
             // silences the music.

@@ -147,7 +147,7 @@ namespace Evade
         /// </summary>
         public void MaybeDie()
         {
-            death_timer -= 0.016666668f;
+            death_timer -= Global.FRAMETIME;
             // Fades out only over the last second, since alpha tracks death_timer below 1.
             if (death_timer < 1f)
             {
@@ -273,7 +273,7 @@ namespace Evade
                     }
                     // The sprite points along +Y, so a quarter turn is added to align the arrow
                     // with direction.
-                    rotation = global.VectorToAngle(direction) + (float)(Math.PI * 0.5);
+                    rotation = global.VectorToAngle(direction) + MathHelper.PiOver2;
                     texture_index = 6;
                     texture_normal = -1;
                     // The four directional types collapse into BOOST once direction is set, so
@@ -343,7 +343,7 @@ namespace Evade
             // Fades in over one second at 60 fps, only once the item is active.
             if (active && alpha < 1f)
             {
-                alpha = Math.Min(1f, alpha + 0.016666668f);
+                alpha = Math.Min(1f, alpha + Global.FRAMETIME);
             }
 
             if (dying)
@@ -357,13 +357,13 @@ namespace Evade
                     // expand to 80 to 120 units as timer rises to 1.
                     if (dying)
                     {
-                        timer = Math.Min(1f, timer + 0.016666668f);
+                        timer = Math.Min(1f, timer + Global.FRAMETIME);
                         scale.X = scale.Y = 0f;
                         for (int i = 0; i < 2; i++)
                         {
-                            float rand = global.RandomRange(0f, (float)(Math.PI * 2.0));
+                            float rand = global.RandomRange(0f, MathHelper.TwoPi);
                             Vector2 cpos = position + global.RandomRange(80f, 120f) * timer * global.AngleToVector(rand);
-                            global.particle_manager[1].CreateParticles(cpos, 1, global.AngleToVector(rand + (float)(Math.PI * 2.0 / 3.0)), 2.2f, 0.5f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.01f, 0.02f), Vector2.One * 0.004f, global.C_friendly3, 1f * alpha);
+                            global.particle_manager[1].CreateParticles(cpos, 1, global.AngleToVector(rand + Global.DEGREES_120), 2.2f, 0.5f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.01f, 0.02f), Vector2.One * 0.004f, global.C_friendly3, 1f * alpha);
                         }
                         if (global.RandomBool())
                         {
@@ -377,11 +377,11 @@ namespace Evade
                     }
                     // While alive, the bubble's pulse phase wraps at 2π so Sin stays continuous
                     // and timer never grows unbounded.
-                    timer = (timer + 0.03f) % (float)(2f * Math.PI);
+                    timer = (timer + 0.03f) % MathHelper.TwoPi;
                     rotation = timer * 2f;
                     // The dying factor never applies here, because the dying path breaks out
                     // above.
-                    scale.Y = scale.X = (0.5f - (float)Math.Sin((double)timer) * 0.05f) * (dying ? death_timer * 0.1f : 1f);
+                    scale.Y = scale.X = (0.5f - (float)Math.Sin(timer) * 0.05f) * (dying ? death_timer * 0.1f : 1f);
                     if (global.RandomBool())
                     {
                         global.particle_manager[5].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, 2f * (float)Math.PI), global.RandomRange(0.03f, 0.04f), scale * 1.2f, Vector2.One * global.RandomRange(-0.02f, -0.012f), color, 0f);
@@ -392,9 +392,9 @@ namespace Evade
                     }
                     break;
                 case ItemType.POWER:
-                    timer = (timer + 0.015f) % (float)(2f * Math.PI);
+                    timer = (timer + 0.015f) % MathHelper.TwoPi;
                     rotation = -timer;
-                    scale.Y = scale.X = 0.35f + (float)Math.Sin((double)(timer * 3f)) * 0.03f;
+                    scale.Y = scale.X = 0.35f + (float)Math.Sin(timer * 3f) * 0.03f;
                     if (global.RandomBool())
                     {
                         global.particle_manager[2].CreateParticles(position, 1, scale.X * 0.75f, scale.X * 0.75f + 0.02f, 0.005f, 0.007f, 1.2f, 1.5f, global.C_white, global.C_friendly2, 0.4f * alpha, 0.5f * alpha);
@@ -406,7 +406,7 @@ namespace Evade
                     global.particle_manager[0].CreateParticles(position + a * 5f, 1, a, 1f, 0.8f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.1f, 0.15f), Vector2.One * 0.001f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.4f), alpha * 0.6f);
                     break;
                 case ItemType.DOT:
-                    timer -= 0.016666668f;
+                    timer -= Global.FRAMETIME;
                     if (timer < 0f)
                     {
                         color = global.RandomDotColor();
@@ -431,18 +431,18 @@ namespace Evade
                 // Timer is the sound cooldown set on hit. Highlight is a frame counter, so an
                 // arrow particle fires every 15 frames, alternating colours.
                 case ItemType.BOOST:
-                    timer = Math.Max(0f, timer - 0.016666668f);
+                    timer = Math.Max(0f, timer - Global.FRAMETIME);
                     highlight = Math.Min(1f, highlight + 0.066666667f);
                     if (highlight >= 1f)
                     {
-                        Vector2 dir = global.AngleToVector(rotation + (float)(0.5 * Math.PI));
+                        Vector2 dir = global.AngleToVector(rotation + MathHelper.PiOver2);
                         if (alternate)
                         {
-                            global.particle_manager[6].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + (float)(0.5 * Math.PI), 1.5f, Vector2.One * 0.375f, 1.5f, color);
+                            global.particle_manager[6].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + MathHelper.PiOver2, 1.5f, Vector2.One * 0.375f, 1.5f, color);
                         }
                         else
                         {
-                            global.particle_manager[6].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + (float)(0.5 * Math.PI), 1.5f, Vector2.One * 0.375f, 1.5f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.5f));
+                            global.particle_manager[6].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + MathHelper.PiOver2, 1.5f, Vector2.One * 0.375f, 1.5f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.5f));
                         }
                         alternate = !alternate;
                         highlight = 0f;
@@ -450,7 +450,7 @@ namespace Evade
                     break;
 
                 case ItemType.SELECT_LEVEL:
-                    timer = (timer + 0.06f) % (float)(2f * Math.PI);
+                    timer = (timer + 0.06f) % MathHelper.TwoPi;
                     if (expand)
                     {
                         highlight = Math.Min(highlight + 0.02f, 0.2f);
@@ -525,12 +525,12 @@ namespace Evade
                     // After a warp, timer counts down from a value set outside this class; the
                     // warp cannot be used until it reaches 0, and it fades in colour and alpha
                     // meanwhile.
-                    timer = Math.Max(0f, timer - 0.016666668f * 1f);
+                    timer = Math.Max(0f, timer - Global.FRAMETIME * 1f);
                     color = Color.Lerp(global.C_friendly2, global.C_friendly1, timer);
                     alpha2 = 0.5f * (1f - timer);
-                    highlight = (highlight + 0.01f) % (float)(2f * Math.PI);
+                    highlight = (highlight + 0.01f) % MathHelper.TwoPi;
                     rotation = highlight;
-                    scale.Y = scale.X = 0.45f + (float)Math.Sin((double)(highlight * 2f)) * 0.05f;
+                    scale.Y = scale.X = 0.45f + (float)Math.Sin(highlight * 2f) * 0.05f;
                     if (timer <= 0f && global.RandomRange(0f, 1f) > 0.7f)
                     {
                         // Warp levels 0 and 1 emit horizontal spreads; higher values emit vertical
@@ -547,7 +547,7 @@ namespace Evade
                     break;
 
                 case ItemType.BLACK_HOLE:
-                    timer -= 0.016666668f;
+                    timer -= Global.FRAMETIME;
                     if (timer < 0f)
                     {
                         global.particle_manager[10].CreateParticles(position, 1, 2.75f, 3.25f, -0.025f, -0.015f, -1f, -0.7f, Color.White, Color.White, 0f, 0f);

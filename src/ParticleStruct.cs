@@ -91,7 +91,7 @@ namespace Evade
         /// </summary>
         public void Update()
         {
-            alpha -= (1f / 60f) * decay; 
+            alpha -= Global.FRAMETIME * decay; 
             // Alpha above 1 is clamped to 255 here, while the float keeps the extra value.
             color.A = (byte)Math.Min(255, alpha * 255);
             // Friction removes a fixed part plus a part proportional to speed: friction 0.01 at
@@ -105,7 +105,7 @@ namespace Evade
             scale.Y += growth.Y;
 
             if (rot_speed != 0)
-                rotation = (rotation + rot_speed) % (float)(Math.PI * 2);
+                rotation = (rotation + rot_speed) % MathHelper.TwoPi;
 
             // Dies when fully faded or when negative growth shrinks either axis below zero.
             if (alpha < 0 || scale.X < 0 || scale.Y < 0)

@@ -406,7 +406,7 @@ namespace Evade
             // margin treats the exact centre as the lower half.
             if (position.Y + 0.1f < Global.ARENA_CENTER.Y)
             {
-                rotation = (float)(Math.PI);
+                rotation = MathHelper.Pi;
             }
             else
             { 
@@ -585,7 +585,7 @@ namespace Evade
                     CollideWithBorders();
 
                     // particle effects
-                    float temp_v = 0.4f + Math.Min((float)speed * 0.04f, 0.4f);
+                    float temp_v = 0.4f + Math.Min(speed * 0.04f, 0.4f);
 
                     global.particle_manager[ 1].CreateParticles(position,  1,                            direction, 0.0f, 0.4f, 0.01f, 0f,    0f,    Vector2.One * 0.02f * size,          Vector2.One * -0.002f,                   color, temp_v);
                     global.particle_manager[ 0].CreateParticles(position + (global.RandomUnitVector() * size * 0.4f),  1, direction, 0.05f * speed, 0.35f, 0.001f, 0f,    0f,    Vector2.One * global.RandomRange(0.1f, 0.2f), Vector2.One * -0.001f,                   color, temp_v);
@@ -695,10 +695,10 @@ namespace Evade
             // Squint bottoms out at 0.35 once speed reaches 16.25.
             speed_squint = Math.Max(0.35f, 1f - speed * 0.04f);
             wiggle = (wiggle + (0.05f + 0.05f * speed)) % MathHelper.TwoPi;
-            wiggle_out = 15f * MathHelper.Pi / 180f * (float)Math.Sin((double)wiggle) * (1f - global.player_fade * 0.5f);
+            wiggle_out = 15f * MathHelper.Pi / 180f * (float)Math.Sin(wiggle) * (1f - global.player_fade * 0.5f);
 
             wiggle2 = wiggle - 0.25f;
-            wiggle_out2 = 25f * MathHelper.Pi / 180f * (float)Math.Sin((double)wiggle2) * (1f - global.player_fade * 0.5f);
+            wiggle_out2 = 25f * MathHelper.Pi / 180f * (float)Math.Sin(wiggle2) * (1f - global.player_fade * 0.5f);
         }
 
         /// <summary>

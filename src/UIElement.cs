@@ -198,23 +198,23 @@ namespace Evade
                 case UIElementType.MAIN_TITLE:
                     // The phase wraps at 2π so the float does not grow without bound; anim_state
                     // then swings between -1 and 1.
-                    anim_state2 = (anim_state2 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
+                    anim_state2 = (anim_state2 + 3.0f * Global.FRAMETIME) % MathHelper.TwoPi;
                     anim_state = (float)Math.Sin(anim_state2);
                     break;
                 case UIElementType.MULTI_BUTTON:
                     anim_state2 = Math.Max(0.0f, anim_state2 - 3.0f * Global.FRAMETIME);
-                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
+                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % MathHelper.TwoPi;
                     anim_state3 = (float)Math.Sin(anim_state4);
                     break;
                 case UIElementType.MEDAL_TIMES:
                 case UIElementType.MEDAL_COUNT:
                     anim_state2 = Math.Max(0.0f, anim_state2 - 2.0f * Global.FRAMETIME);
-                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
+                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % MathHelper.TwoPi;
                     anim_state3 = (float)Math.Sin(anim_state4);
                     break;
                 case UIElementType.BUTTON_POPUP2:
                 case UIElementType.TITLE_POPUP:
-                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % (float)(Math.PI * 2);
+                    anim_state4 = (anim_state4 + 3.0f * Global.FRAMETIME) % MathHelper.TwoPi;
                     anim_state3 = (float)Math.Sin(anim_state4);
                     break;
                 // Black text starts fading out on its first update, so it shows only for the
@@ -991,7 +991,7 @@ namespace Evade
         {
             // The segment count rounds the sweep to 5° steps; a zero or negative sweep draws
             // nothing, e.g. 90° gives 18 dots.
-            int segments = (int)Math.Round((double)((end_angle - start_angle) / segment_angle));
+            int segments = (int)Math.Round((end_angle - start_angle) / segment_angle);
             Vector2 V = Vector2.Zero;
             Vector2 scale = Vector2.One * (thickness / 32);
             c.A = (byte)(alpha * alpha_mod);
