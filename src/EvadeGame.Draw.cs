@@ -117,7 +117,7 @@ namespace Evade
             // SpriteBatch puts the drawn texture in slot 0, so the extra inputs go in slots 1 and
             // 2.
             graphics.GraphicsDevice.Textures[1] = normal_target;
-            graphics.GraphicsDevice.Textures[2] = textures[53];
+            graphics.GraphicsDevice.Textures[2] = textures[(int)TextureList.NORMAL_RINGS2];
 
             // With blending off, the full-screen draw overwrites the back buffer completely.
             sprite_batch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, refraction_effect);
@@ -242,12 +242,12 @@ namespace Evade
             c.A = 250;
             Vector2 scale = Vector2.UnitX * 1.25f + Vector2.UnitY * 1.25f;
 
-            this.sprite_batch.Draw(this.textures[40],
+            this.sprite_batch.Draw(this.textures[(int)TextureList.BG_FILL2],
                 Global.SCREEN_CENTER,
                 null,
                 c,
                 0f,
-                this.texture_centers[40],
+                this.texture_centers[(int)TextureList.BG_FILL2],
                 scale,
                 SpriteEffects.None,
                 0f
@@ -284,12 +284,12 @@ namespace Evade
                             if (!blocker_manager.blocker[i].enemy)
                             {
                                 sprite_batch.Draw(
-                                this.textures[8],
+                                this.textures[(int)TextureList.CIRCLE_HI],
                                 global.PositionTransform(blocker_manager.blocker[i].position),
                                 null,
                                 subtle_color,
                                 0f,
-                                texture_centers[18],
+                                texture_centers[(int)TextureList.GRADIENT_CIRCLE_HI],
                                 global.ScaleTransform(blocker_manager.blocker[i].scale + 0.4f * neg_scale * Vector2.One),
                                 SpriteEffects.None,
                                 0f);
@@ -297,12 +297,12 @@ namespace Evade
                             else
                             {
                                 sprite_batch.Draw(
-                                this.textures[8],
+                                this.textures[(int)TextureList.CIRCLE_HI],
                                 global.PositionTransform(blocker_manager.blocker[i].position),
                                 null,
                                 subtle_color,
                                 0f,
-                                texture_centers[18],
+                                texture_centers[(int)TextureList.GRADIENT_CIRCLE_HI],
                                 global.ScaleTransform(blocker_manager.blocker[i].scale + 0.2f * neg_scale * Vector2.One),
                                 SpriteEffects.None,
                                 0f);
@@ -313,12 +313,12 @@ namespace Evade
                             if (blocker_manager.blocker[i].horizontal)
                             {
                                 sprite_batch.Draw(
-                                    this.textures[10],
+                                    this.textures[(int)TextureList.BOX],
                                     this.global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,
                                     subtle_color,
                                     0f,
-                                    this.texture_centers[10],
+                                    this.texture_centers[(int)TextureList.BOX],
                                     global.ScaleTransform(
                                         blocker_manager.blocker[i].scale + Vector2.UnitY * 1.6f * neg_scale),
                                     SpriteEffects.None,
@@ -327,12 +327,12 @@ namespace Evade
                             else
                             {
                                 sprite_batch.Draw(
-                                    this.textures[10],
+                                    this.textures[(int)TextureList.BOX],
                                     this.global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,
                                     subtle_color,
                                     0f,
-                                    this.texture_centers[10],
+                                    this.texture_centers[(int)TextureList.BOX],
                                     global.ScaleTransform(
                                         blocker_manager.blocker[i].scale + Vector2.UnitX * 1.6f * neg_scale),
                                     SpriteEffects.None,
@@ -342,12 +342,12 @@ namespace Evade
 
                         case BlockerType.DECO_CIRCLE:
                             sprite_batch.Draw(
-                                this.textures[8],
+                                this.textures[(int)TextureList.CIRCLE_HI],
                                 global.PositionTransform(blocker_manager.blocker[i].position),
                                 null,
                                 subtle_color,
                                 0f,
-                                texture_centers[18],
+                                texture_centers[(int)TextureList.GRADIENT_CIRCLE_HI],
                                 global.ScaleTransform(blocker_manager.blocker[i].scale + 0.2f * neg_scale * Vector2.One),
                                 SpriteEffects.None,
                                 0f);
@@ -355,12 +355,12 @@ namespace Evade
 
                         case BlockerType.DECO_BOX:
                             sprite_batch.Draw(
-                                    this.textures[10],
+                                    this.textures[(int)TextureList.BOX],
                                     this.global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,
                                     subtle_color,
                                     0f,
-                                    this.texture_centers[10],
+                                    this.texture_centers[(int)TextureList.BOX],
                                     global.ScaleTransform(
                                         blocker_manager.blocker[i].scale + Vector2.One * 0.8f * neg_scale),
                                     SpriteEffects.None,
@@ -383,12 +383,12 @@ namespace Evade
                             if (!blocker_manager.blocker[i].enemy)
                             {
                                 sprite_batch.Draw(
-                                this.textures[8],
+                                this.textures[(int)TextureList.CIRCLE_HI],
                                 global.PositionTransform(blocker_manager.blocker[i].position),
                                 null,
                                 subtle_color,
                                 0f,
-                                texture_centers[18],
+                                texture_centers[(int)TextureList.GRADIENT_CIRCLE_HI],
                                 global.ScaleTransform(blocker_manager.blocker[i].scale + 0.2f * pos_scale * Vector2.One),
                                 SpriteEffects.None,
                                 0f);
@@ -401,12 +401,12 @@ namespace Evade
                             if (blocker_manager.blocker[i].horizontal)
                             {
                                 sprite_batch.Draw(
-                                    this.textures[10],
+                                    this.textures[(int)TextureList.BOX],
                                     this.global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,
                                     subtle_color,
                                     0f,
-                                    this.texture_centers[10],
+                                    this.texture_centers[(int)TextureList.BOX],
                                     global.ScaleTransform(
                                         blocker_manager.blocker[i].scale + Vector2.UnitY * 0.8f * pos_scale),
                                     SpriteEffects.None,
@@ -415,12 +415,12 @@ namespace Evade
                             else
                             {
                                 sprite_batch.Draw(
-                                    this.textures[10],
+                                    this.textures[(int)TextureList.BOX],
                                     this.global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,
                                     subtle_color,
                                     0f,
-                                    this.texture_centers[10],
+                                    this.texture_centers[(int)TextureList.BOX],
                                     global.ScaleTransform(
                                         blocker_manager.blocker[i].scale + Vector2.UnitX * 0.8f * pos_scale),
                                     SpriteEffects.None,
@@ -442,12 +442,12 @@ namespace Evade
             // The backdrop texture is scaled as 1024 units wide and high, so it spans the arena.
             Vector2 scale = Vector2.UnitX * (global.arena_width / 1024f) + Vector2.UnitY * (global.arena_height / 1024f);
 
-            this.sprite_batch.Draw(this.textures[39],
+            this.sprite_batch.Draw(this.textures[(int)TextureList.BG_FILL1],
                 global.PositionTransform(Global.ARENA_CENTER),
                 null,
                 c,
                 0f,
-                this.texture_centers[39],
+                this.texture_centers[(int)TextureList.BG_FILL1],
                 global.ScaleTransform(scale),
                 SpriteEffects.None,
                 0f
@@ -512,12 +512,12 @@ namespace Evade
 
                 // Texture 10 is 128 pixels, so scaling by SCREEN_CENTER / 64 (screen size / 128)
                 // covers the whole screen when SCREEN_CENTER is half the screen.
-                sprite_batch.Draw(this.textures[10],
+                sprite_batch.Draw(this.textures[(int)TextureList.BOX],
                     Global.SCREEN_CENTER,
                     null,
                     c,
                     0f,
-                    this.texture_centers[10],
+                    this.texture_centers[(int)TextureList.BOX],
                     Global.SCREEN_CENTER / 64f,
                     SpriteEffects.None,
                     0f
@@ -544,12 +544,12 @@ namespace Evade
                     c = Color.Lerp(global.C_friendly1, global.C_dot0, player_manager.player[i].pickup_flash);
 
                     c.A = (byte)Math.Min(255f, player_manager.player[i].alpha * 255f);
-                    sprite_batch.Draw(this.textures[17],
+                    sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_CIRCLE],
                         global.PositionTransform(player_manager.player[i].position),
                         null,
                         c,
                         player_manager.player[i].rotation,
-                        texture_centers[17],
+                        texture_centers[(int)TextureList.GRADIENT_CIRCLE],
                         global.ScaleTransform(player_manager.player[i].scale * 1.2f * (0.95f + (float)Math.Sin(player_manager.player[i].pulse) * 0.05f)),
                         SpriteEffects.None,
                         0f);
@@ -561,33 +561,33 @@ namespace Evade
                     if (global.player_fade > 0f)
                     {
                         scale_tmp = player_manager.player[i].scale * (0.2f + global.player_fade * 0.28f);
-                        sprite_batch.Draw(this.textures[1],
+                        sprite_batch.Draw(this.textures[(int)TextureList.BLOWFISH2],
                             global.PositionTransform(player_manager.player[i].position),
                             null,
                             c,
                             player_manager.player[i].rotation + Global.DEGREES_15 + player_manager.player[i].wiggle_out * 0.5f,
-                            texture_centers[1],
+                            texture_centers[(int)TextureList.BLOWFISH2],
                             this.global.ScaleTransform(scale_tmp * (0.975f + (float)Math.Sin(player_manager.player[i].pulse) * 0.025f)),
                             SpriteEffects.None,
                             0f);
                     }
 
-                    sprite_batch.Draw(this.textures[0],
+                    sprite_batch.Draw(this.textures[(int)TextureList.BLOWFISH1],
                         global.PositionTransform(player_manager.player[i].position),
                         null,
                         c,
                         player_manager.player[i].rotation + player_manager.player[i].wiggle_out * 0.5f,
-                        texture_centers[0],
+                        texture_centers[(int)TextureList.BLOWFISH1],
                         global.ScaleTransform(player_manager.player[i].scale * 0.765f * (0.95f + (float)Math.Sin(player_manager.player[i].pulse) * 0.05f)),
                         SpriteEffects.None,
                         0f);
 
-                    sprite_batch.Draw(this.textures[17],
+                    sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_CIRCLE],
                         global.PositionTransform(player_manager.player[i].position),
                         null,
                         c,
                         player_manager.player[i].rotation,
-                        texture_centers[17],
+                        texture_centers[(int)TextureList.GRADIENT_CIRCLE],
                         global.ScaleTransform(player_manager.player[i].scale * 1.02f * (0.95f + (float)Math.Sin(player_manager.player[i].pulse) * 0.05f)),
                         SpriteEffects.None,
                         0f);
@@ -597,12 +597,12 @@ namespace Evade
                     dvec = global.AngleToVector(player_manager.player[i].rotation + MathHelper.Pi + player_manager.player[i].wiggle_out) * (player_manager.player[i].scale * 32f);
                     scale_tmp = player_manager.player[i].scale * 0.4f;
                     scale_tmp.X *= 0.7f;
-                    sprite_batch.Draw(textures[16],
+                    sprite_batch.Draw(textures[(int)TextureList.CIRCLE_SOFT],
                         global.PositionTransform(player_manager.player[i].position + dvec),
                         null,
                         c,
                         player_manager.player[i].rotation + player_manager.player[i].wiggle_out,
-                        this.texture_centers[16],
+                        this.texture_centers[(int)TextureList.CIRCLE_SOFT],
                         global.ScaleTransform(scale_tmp),
                         SpriteEffects.None,
                         0f);
@@ -610,12 +610,12 @@ namespace Evade
                     dvec += global.AngleToVector(player_manager.player[i].rotation + MathHelper.Pi + player_manager.player[i].wiggle_out2) * (player_manager.player[i].scale * 20f);
                     scale_tmp = player_manager.player[i].scale * 0.4f;
                     scale_tmp.X *= 0.4f;
-                    sprite_batch.Draw(this.textures[16],
+                    sprite_batch.Draw(this.textures[(int)TextureList.CIRCLE_SOFT],
                         global.PositionTransform(player_manager.player[i].position + dvec),
                         null,
                         c,
                         player_manager.player[i].rotation + player_manager.player[i].wiggle_out2,
-                        this.texture_centers[16],
+                        this.texture_centers[(int)TextureList.CIRCLE_SOFT],
                         global.ScaleTransform(scale_tmp),
                         SpriteEffects.None,
                         0f);
@@ -630,23 +630,23 @@ namespace Evade
                     scale_tmp.Y *= (player_manager.player[i].blink_fade * player_manager.player[i].speed_squint * 1.2f);
                     c = Color.Lerp(global.C_dot1, global.C_dot0, player_manager.player[i].pickup_flash);
                     c.A = (byte)Math.Min(255f, player_manager.player[i].alpha * 255f);
-                    sprite_batch.Draw(this.textures[16],
+                    sprite_batch.Draw(this.textures[(int)TextureList.CIRCLE_SOFT],
                         global.PositionTransform(player_manager.player[i].position + dvec),
                         null,
                         c,
                         player_manager.player[i].rotation + MathHelper.PiOver4 + wiggle_squint,
-                        this.texture_centers[16],
+                        this.texture_centers[(int)TextureList.CIRCLE_SOFT],
                         global.ScaleTransform(scale_tmp),
                         SpriteEffects.None,
                         0f);
 
                     dvec = global.AngleToVector(player_manager.player[i].rotation - Global.DEGREES_30 + wiggle_squint) * (player_manager.player[i].scale * 35.23f);
-                    sprite_batch.Draw(this.textures[16],
+                    sprite_batch.Draw(this.textures[(int)TextureList.CIRCLE_SOFT],
                         global.PositionTransform(player_manager.player[i].position + dvec),
                         null,
                         c,
                         player_manager.player[i].rotation - MathHelper.PiOver4 + wiggle_squint,
-                        this.texture_centers[16],
+                        this.texture_centers[(int)TextureList.CIRCLE_SOFT],
                         global.ScaleTransform(scale_tmp),
                         SpriteEffects.None,
                         0f);
@@ -665,7 +665,7 @@ namespace Evade
                     // Alpha from 0.5 to 1 maps to 0 to 220, so an enemy at or below 0.5 is not
                     // drawn.
                     c.A = (byte)((enemy_manager.enemy[i].alpha - 0.5f) * 2f * 220f);
-                    sprite_batch.Draw(this.textures[57], global.PositionTransform(enemy_manager.enemy[i].position), null, c, enemy_manager.enemy[i].rotation, texture_centers[57], global.ScaleTransform(enemy_manager.enemy[i].scale * 1.9f), SpriteEffects.None, 0f);
+                    sprite_batch.Draw(this.textures[(int)TextureList.RAY_BG], global.PositionTransform(enemy_manager.enemy[i].position), null, c, enemy_manager.enemy[i].rotation, texture_centers[(int)TextureList.RAY_BG], global.ScaleTransform(enemy_manager.enemy[i].scale * 1.9f), SpriteEffects.None, 0f);
                 }
             }
         }
@@ -679,8 +679,8 @@ namespace Evade
                 {
                     c.A = (byte)((enemy_manager.enemy[i].alpha - 0.5f) * 2f * 255f);
 
-                    sprite_batch.Draw(this.textures[20], global.PositionTransform(enemy_manager.enemy[i].position), null, c, enemy_manager.enemy[i].rotation,
-                        texture_centers[20], global.ScaleTransform(enemy_manager.enemy[i].scale * 3f), SpriteEffects.None, 0f);
+                    sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_CIRCLE_DOUBLE], global.PositionTransform(enemy_manager.enemy[i].position), null, c, enemy_manager.enemy[i].rotation,
+                        texture_centers[(int)TextureList.GRADIENT_CIRCLE_DOUBLE], global.ScaleTransform(enemy_manager.enemy[i].scale * 3f), SpriteEffects.None, 0f);
                 }
             }
         }
@@ -891,35 +891,35 @@ namespace Evade
                             }
                             else
                             {
-                                sprite_batch.Draw(this.textures[8],
+                                sprite_batch.Draw(this.textures[(int)TextureList.CIRCLE_HI],
                                     global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,
                                     pale_star_circle,
                                     0f,
-                                    texture_centers[8],
+                                    texture_centers[(int)TextureList.CIRCLE_HI],
                                     global.ScaleTransform(blocker_manager.blocker[i].scale),
                                     SpriteEffects.None,
                                     0f);
                             }
                             break;
                         case BlockerType.BOX:
-                            sprite_batch.Draw(this.textures[10],
+                            sprite_batch.Draw(this.textures[(int)TextureList.BOX],
                                 global.PositionTransform(blocker_manager.blocker[i].position),
                                 null,
                                 pale_star_circle,
                                 0f,
-                                texture_centers[10],
+                                texture_centers[(int)TextureList.BOX],
                                 global.ScaleTransform(blocker_manager.blocker[i].scale),
                                 SpriteEffects.None,
                                 0f);
                             break;
                         case BlockerType.CORNER:
-                            sprite_batch.Draw(this.textures[7],
+                            sprite_batch.Draw(this.textures[(int)TextureList.CORNER_HI],
                                 global.PositionTransform(blocker_manager.blocker[i].position),
                                 null,
                                 pale_star_circle,
                                 blocker_manager.blocker[i].sprite_rotation,
-                                texture_centers[7],
+                                texture_centers[(int)TextureList.CORNER_HI],
                                 global.ScaleTransform(blocker_manager.blocker[i].scale),
                                 SpriteEffects.None,
                                 0f);
@@ -944,26 +944,26 @@ namespace Evade
 
                                 Color c = Color.Lerp(global.C_enemy1, global.C_friendly1, global.player_fade);
                                 c.A = 180;
-                                sprite_batch.Draw(this.textures[17],
+                                sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_CIRCLE],
                                        global.PositionTransform(
                                        blocker_manager.blocker[i].position),
                                        null,
                                        c,
                                        0f,
-                                       texture_centers[17],
+                                       texture_centers[(int)TextureList.GRADIENT_CIRCLE],
                                        global.ScaleTransform(blocker_manager.blocker[i].scale * 4f),
                                        SpriteEffects.None,
                                        0f);
                             }
                             else
                             {
-                                sprite_batch.Draw(this.textures[8],
+                                sprite_batch.Draw(this.textures[(int)TextureList.CIRCLE_HI],
                                        global.PositionTransform(
                                        blocker_manager.blocker[i].position),
                                        null,
                                        pale_star_circle,
                                        0f,
-                                       texture_centers[8],
+                                       texture_centers[(int)TextureList.CIRCLE_HI],
                                        global.ScaleTransform(
                                        blocker_manager.blocker[i].scale - Vector2.One * EDGE),
                                        SpriteEffects.None,
@@ -973,39 +973,39 @@ namespace Evade
                         case BlockerType.BOX:
                             if (blocker_manager.blocker[i].horizontal)
                             {
-                                sprite_batch.Draw(this.textures[10],
+                                sprite_batch.Draw(this.textures[(int)TextureList.BOX],
                                  global.PositionTransform(
                                  blocker_manager.blocker[i].position),
                                  null,
                                  pale_star_circle,
                                  0f,
-                                 texture_centers[10],
+                                 texture_centers[(int)TextureList.BOX],
                                  global.ScaleTransform(blocker_manager.blocker[i].scale - Vector2.UnitY * EDGE * 4f),
                                  SpriteEffects.None,
                                  0f);
                             }
                             else
                             {
-                                sprite_batch.Draw(this.textures[10],
+                                sprite_batch.Draw(this.textures[(int)TextureList.BOX],
                                      global.PositionTransform(
                                      blocker_manager.blocker[i].position),
                                      null,
                                      pale_star_circle,
                                      0f,
-                                     texture_centers[10],
+                                     texture_centers[(int)TextureList.BOX],
                                      global.ScaleTransform(blocker_manager.blocker[i].scale - Vector2.UnitX * EDGE * 4f),
                                      SpriteEffects.None,
                                      0f);
                             }
                             break;
                         case BlockerType.CORNER:
-                            sprite_batch.Draw(this.textures[7],
+                            sprite_batch.Draw(this.textures[(int)TextureList.CORNER_HI],
                                 global.PositionTransform(
                                 blocker_manager.blocker[i].position),
                                 null,
                                 pale_star_circle,
                                 blocker_manager.blocker[i].sprite_rotation,
-                                 texture_centers[7],
+                                 texture_centers[(int)TextureList.CORNER_HI],
                                 global.ScaleTransform(
                                 blocker_manager.blocker[i].scale + Vector2.One * (EDGE / 2f)),
                                 SpriteEffects.None,
@@ -1071,12 +1071,12 @@ namespace Evade
         /// </summary>
         private void DrawBox(Color c, float x, float y, float w, float h)
         {
-            sprite_batch.Draw(this.textures[10], 
+            sprite_batch.Draw(this.textures[(int)TextureList.BOX], 
                 global.PositionTransform(Vector2.UnitX * x + Vector2.UnitY * y), 
                 null, 
                 c, 
                 0f, 
-                texture_centers[10], 
+                texture_centers[(int)TextureList.BOX], 
                 global.ScaleTransform(Vector2.UnitX * (w / 128) + Vector2.UnitY * (h / 128)), 
                 SpriteEffects.None, 
                 0f);
@@ -1088,7 +1088,7 @@ namespace Evade
         /// </summary>
         private void DrawCorner(Color c, float x, float y, float s, float rotation)
         {
-            sprite_batch.Draw(this.textures[7], global.PositionTransform(Vector2.UnitX * x + Vector2.UnitY * y), null, c, rotation, this.texture_centers[7], global.ScaleTransform(s / 512f), SpriteEffects.None, 0f);
+            sprite_batch.Draw(this.textures[(int)TextureList.CORNER_HI], global.PositionTransform(Vector2.UnitX * x + Vector2.UnitY * y), null, c, rotation, this.texture_centers[(int)TextureList.CORNER_HI], global.ScaleTransform(s / 512f), SpriteEffects.None, 0f);
         }
 
         private void DrawItems()
@@ -1141,7 +1141,7 @@ namespace Evade
                                     // subtracting it places the arrow on the orb's side.
                                     offset_pos = Global.SCREEN_CENTER - offset_pos;
 
-                                    sprite_batch.Draw(this.textures[32], offset_pos, null, c, orb_rotation, texture_centers[32], global.ScaleTransform(2.0f * item_manager.item[i].scale), SpriteEffects.None, 0f);
+                                    sprite_batch.Draw(this.textures[(int)TextureList.ARROW], offset_pos, null, c, orb_rotation, texture_centers[(int)TextureList.ARROW], global.ScaleTransform(2.0f * item_manager.item[i].scale), SpriteEffects.None, 0f);
                                 }
                             }
                             break;
@@ -1211,12 +1211,12 @@ namespace Evade
 
         public void DrawCircleInverted(Vector2 pos, float scale, Color c)
         {
-            sprite_batch.Draw(this.textures[19],
+            sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_CIRCLE_HI2],
                                global.PositionTransform(pos),
                                null,
                                c,
                                0f,
-                               texture_centers[19],
+                               texture_centers[(int)TextureList.GRADIENT_CIRCLE_HI2],
                                global.ScaleTransform(scale / 256f),
                                SpriteEffects.None,
                                0f);
@@ -1224,12 +1224,12 @@ namespace Evade
 
         public void DrawRingGradient(Vector2 pos, float scale, Color c)
         {
-            sprite_batch.Draw(this.textures[26],
+            sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_RING],
                    global.PositionTransform(pos),
                    null,
                    c,
                    0f,
-                   texture_centers[26],
+                   texture_centers[(int)TextureList.GRADIENT_RING],
                    global.ScaleTransform(scale / 128f),
                    SpriteEffects.None,
                    0f);
@@ -1261,24 +1261,24 @@ namespace Evade
 
         public void DrawSingleStar(Boolean filled, Vector2 pos, float scale, Color c, Color c2)
         {
-            this.sprite_batch.Draw(this.textures[26],
+            this.sprite_batch.Draw(this.textures[(int)TextureList.GRADIENT_RING],
                              pos,
                              null,
                              c,
                              0f,
-                             this.texture_centers[26],
+                             this.texture_centers[(int)TextureList.GRADIENT_RING],
                              scale * 0.55f,
                              SpriteEffects.None,
                              0f);
 
             if (filled)
             {
-                sprite_batch.Draw(this.textures[28],
+                sprite_batch.Draw(this.textures[(int)TextureList.STAR_CIRCLE],
                              pos,
                              null,
                              c2,
                              0f,
-                             this.texture_centers[28],
+                             this.texture_centers[(int)TextureList.STAR_CIRCLE],
                              scale * 0.45f,
                              SpriteEffects.None,
                              0f);

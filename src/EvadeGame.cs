@@ -380,8 +380,8 @@ namespace Evade
 
             // Must stay the same size as the LoadContent loop bound. texture_files holds one more
             // entry than this, and only indices 0 to 59 are ever loaded.
-            this.textures = new Texture2D[60];
-            this.texture_centers = new Vector2[60];
+            this.textures = new Texture2D[(int)TextureList.NUM_TEXTURELIST];
+            this.texture_centers = new Vector2[(int)TextureList.NUM_TEXTURELIST];
 
             // All players share one InputHandler.
             for (int i = 0; i < PlayerManager.MAX_PLAYERS; i++)
@@ -489,7 +489,7 @@ namespace Evade
 
             // Texture 7 keeps an origin of zero so that DrawCorner rotates it about its top-left
             // corner. It is overwritten on every call, so load order does not matter.
-            texture_centers[7] = Vector2.Zero;
+            texture_centers[(int)TextureList.CORNER_HI] = Vector2.Zero;
         }
         #endregion
 
@@ -501,7 +501,7 @@ namespace Evade
             global.sprite_batch = sprite_batch;
 
             // Loads slots 0 to 59; this bound must match the textures array length.
-            for (int i = 0; i < 60; i++)
+            for (int i = 0; i < (int)TextureList.NUM_TEXTURELIST; i++)
             {
                 LoadTexture(i);
             }

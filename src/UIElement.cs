@@ -448,34 +448,34 @@ namespace Evade
             {
                 c = global.C_friendly2;
                 c.A = (byte)(255 * alpha);
-                global.sprite_batch.Draw(global.textures[35], position + dif, null, c, 0, global.texture_centers[35], 0.6f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.RADIAN_LOGO1], position + dif, null, c, 0, global.texture_centers[(int)TextureList.RADIAN_LOGO1], 0.6f, SpriteEffects.None, 0);
             }
             {
                 c = Color.Lerp(global.C_friendly1, global.C_friendly0, 0.9f);
                 c.A = (byte)(255 * alpha);
-                global.sprite_batch.Draw(global.textures[37], position + dif, null, c, 0, global.texture_centers[37], 0.8f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.RADIAN_TITLE1], position + dif, null, c, 0, global.texture_centers[(int)TextureList.RADIAN_TITLE1], 0.8f, SpriteEffects.None, 0);
             }
             {
                 c = global.C_friendly2;
                 c.A = (byte)(255 * alpha);
-                global.sprite_batch.Draw(global.textures[47], position + Vector2.One * 4, null, c, 0, global.texture_centers[47], 1.0f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.FLUID_TITLE2], position + Vector2.One * 4, null, c, 0, global.texture_centers[(int)TextureList.FLUID_TITLE2], 1.0f, SpriteEffects.None, 0);
             }
             {
                 c = global.C_friendly0;
                 c.A = (byte)(255 * alpha);
-                global.sprite_batch.Draw(global.textures[47], position, null, c, 0, global.texture_centers[47], 1.0f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.FLUID_TITLE2], position, null, c, 0, global.texture_centers[(int)TextureList.FLUID_TITLE2], 1.0f, SpriteEffects.None, 0);
             }
             {
                 c = global.C_friendly1;
                 c.A = (byte)(255 * alpha);
-                global.sprite_batch.Draw(global.textures[46], position, null, c, 0, global.texture_centers[46], 1.0f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.FLUID_TITLE1], position, null, c, 0, global.texture_centers[(int)TextureList.FLUID_TITLE1], 1.0f, SpriteEffects.None, 0);
             }
             {
                 c = global.C_friendly0;
                 // The glow layer pulses between 0.0 and 1.0 of alpha, following the sine held in
                 // anim_state.
                 c.A = (byte)(255 * (0.5f + 0.5f * anim_state) * alpha);
-                global.sprite_batch.Draw(global.textures[48], position, null, c, 0, global.texture_centers[48], 1.0f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.FLUID_TITLE3], position, null, c, 0, global.texture_centers[(int)TextureList.FLUID_TITLE3], 1.0f, SpriteEffects.None, 0);
             }
         }
 
@@ -558,7 +558,7 @@ namespace Evade
             c.A = (byte)(255 * a);
             // Button glyph textures start at index 41, so b is an offset from 41 and must stay
             // within the loaded range. The glyph is lifted one pixel.
-            global.sprite_batch.Draw(global.textures[41 + b], pos - Vector2.UnitY * 1, null, c, 0, global.texture_centers[41 + b], scl, SpriteEffects.None, 0);
+            global.sprite_batch.Draw(global.textures[(int)TextureList.BUTTON_BACK + b], pos - Vector2.UnitY * 1, null, c, 0, global.texture_centers[(int)TextureList.BUTTON_BACK + b], scl, SpriteEffects.None, 0);
         }
 
         public void DrawLevelTitle()
@@ -598,13 +598,13 @@ namespace Evade
 
         public void DrawStarCircle(Vector2 pos, float scale, Color c, Color c2)
         {
-            global.sprite_batch.Draw(global.textures[8], pos, null, global.AdjustBrightness(c2, 0.7f), 0, global.texture_centers[8], 1.0f * scale / 256, SpriteEffects.None, 0);
-            global.sprite_batch.Draw(global.textures[28], pos, null, c2, global.game.pulse, global.texture_centers[28], 0.9f * scale / 128, SpriteEffects.None, 0);
+            global.sprite_batch.Draw(global.textures[(int)TextureList.CIRCLE_HI], pos, null, global.AdjustBrightness(c2, 0.7f), 0, global.texture_centers[(int)TextureList.CIRCLE_HI], 1.0f * scale / 256, SpriteEffects.None, 0);
+            global.sprite_batch.Draw(global.textures[(int)TextureList.STAR_CIRCLE], pos, null, c2, global.game.pulse, global.texture_centers[(int)TextureList.STAR_CIRCLE], 0.9f * scale / 128, SpriteEffects.None, 0);
 
             // Only the top star layer follows pulse_out; the alpha of the incoming c is replaced.
             c.A = (byte)(255 * global.game.pulse_out);
 
-            global.sprite_batch.Draw(global.textures[29], pos, null, c, global.game.pulse, global.texture_centers[29], 0.7f * scale / 128, SpriteEffects.None, 0);
+            global.sprite_batch.Draw(global.textures[(int)TextureList.STAR_GRADIENT], pos, null, c, global.game.pulse, global.texture_centers[(int)TextureList.STAR_GRADIENT], 0.7f * scale / 128, SpriteEffects.None, 0);
         }
 
         public void DrawTrialTimer()
@@ -797,7 +797,7 @@ namespace Evade
                 c.A = (byte)(alpha * alpha_mod);
                 // Ring textures are scaled by 1/128, so sx and sy give the drawn size in pixels
                 // for a 128-pixel texture.
-                global.sprite_batch.Draw(global.textures[26], pos, null, c, 0, global.texture_centers[26], scale * 0.0078125f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_RING], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_RING], scale * 0.0078125f, SpriteEffects.None, 0);
             }
         }
 
@@ -808,7 +808,7 @@ namespace Evade
             {
                 pos = v1;
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[11], pos, null, c, 0, global.texture_centers[11], scale * 0.0078125f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.INVERTED_RING], pos, null, c, 0, global.texture_centers[(int)TextureList.INVERTED_RING], scale * 0.0078125f, SpriteEffects.None, 0);
             }
         }
 
@@ -821,7 +821,7 @@ namespace Evade
                 c.A = (byte)(alpha * alpha_mod);
                 // Circle textures are scaled by 1/256, so the radius-like arguments give full
                 // diameters: 300 draws a 300-pixel circle.
-                global.sprite_batch.Draw(global.textures[8], pos, null, c, 0, global.texture_centers[8], scale * 0.00390625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.CIRCLE_HI], pos, null, c, 0, global.texture_centers[(int)TextureList.CIRCLE_HI], scale * 0.00390625f, SpriteEffects.None, 0);
             }
         }
 
@@ -832,7 +832,7 @@ namespace Evade
             {
                 pos = v1;
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[19], pos, null, c, 0, global.texture_centers[19], scale * 0.00390625f, SpriteEffects.None, 0); 
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_CIRCLE_HI2], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_CIRCLE_HI2], scale * 0.00390625f, SpriteEffects.None, 0); 
             }
         }
 
@@ -845,7 +845,7 @@ namespace Evade
                 c.A = (byte)(alpha * alpha_mod);
                 // Gradient textures are scaled by 1/64, so sx and sy act as pixel sizes for a
                 // 64-pixel texture.
-                global.sprite_batch.Draw(global.textures[17], pos, null, c, 0, global.texture_centers[17], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_CIRCLE], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_CIRCLE], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -857,7 +857,7 @@ namespace Evade
             Vector2 pos = v1 + scale;
             {
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[10], pos, null, c, 0, global.texture_centers[10], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.BOX], pos, null, c, 0, global.texture_centers[(int)TextureList.BOX], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -868,7 +868,7 @@ namespace Evade
             {
                 pos = v1;
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[10], pos, null, c, 0, global.texture_centers[10], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.BOX], pos, null, c, 0, global.texture_centers[(int)TextureList.BOX], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -878,7 +878,7 @@ namespace Evade
             Vector2 pos = v1 + scale;
             {
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[13], pos, null, c, 0, global.texture_centers[13], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX2], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_BOX2], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -889,7 +889,7 @@ namespace Evade
             {
                 pos = v1;
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[13], pos, null, c, 0, global.texture_centers[13], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX2], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_BOX2], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -904,7 +904,7 @@ namespace Evade
             scale.Y = t;
             {
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[13], pos, null, c, (float)Math.PI / 2, global.texture_centers[13], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX2], pos, null, c, (float)Math.PI / 2, global.texture_centers[(int)TextureList.GRADIENT_BOX2], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -918,7 +918,7 @@ namespace Evade
                 scale.X = scale.Y;
                 scale.Y = t;
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[13], pos, null, c, (float)Math.PI / 2, global.texture_centers[13], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX2], pos, null, c, (float)Math.PI / 2, global.texture_centers[(int)TextureList.GRADIENT_BOX2], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -928,7 +928,7 @@ namespace Evade
             Vector2 pos = v1 + scale;
             {
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[12], pos, null, c, 0, global.texture_centers[12], scale * 0.015625f, SpriteEffects.FlipVertically, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX1], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_BOX1], scale * 0.015625f, SpriteEffects.FlipVertically, 0);
             }
         }
 
@@ -938,7 +938,7 @@ namespace Evade
             Vector2 pos = v1 + scale;
             {
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[12], pos, null, c, 0, global.texture_centers[12], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX1], pos, null, c, 0, global.texture_centers[(int)TextureList.GRADIENT_BOX1], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -951,7 +951,7 @@ namespace Evade
             scale.Y = t;
             {
                 c.A = (byte)(alpha * alpha_mod);
-                global.sprite_batch.Draw(global.textures[12], pos, null, c, (float)Math.PI / 2, global.texture_centers[12], scale * 0.015625f, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX1], pos, null, c, (float)Math.PI / 2, global.texture_centers[(int)TextureList.GRADIENT_BOX1], scale * 0.015625f, SpriteEffects.None, 0);
             }
         }
 
@@ -966,7 +966,7 @@ namespace Evade
                 c.A = (byte)(alpha * alpha_mod);
                 // Flipping before the rotation reverses the gradient direction relative to
                 // DrawBoxGradientLeft.
-                global.sprite_batch.Draw(global.textures[12], pos, null, c, (float)Math.PI / 2, global.texture_centers[12], scale * 0.015625f, SpriteEffects.FlipVertically, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_BOX1], pos, null, c, (float)Math.PI / 2, global.texture_centers[(int)TextureList.GRADIENT_BOX1], scale * 0.015625f, SpriteEffects.FlipVertically, 0);
             }
         }
 
@@ -984,7 +984,7 @@ namespace Evade
             V.Y = (length + thickness) / 128;
 
             c.A = (byte)(alpha * alpha_mod);
-            global.sprite_batch.Draw(global.textures[23], pos, null, c, angle, global.texture_centers[23], V, SpriteEffects.None, 0);
+            global.sprite_batch.Draw(global.textures[(int)TextureList.LINE_BAR], pos, null, c, angle, global.texture_centers[(int)TextureList.LINE_BAR], V, SpriteEffects.None, 0);
         }
 
         public void DrawArc(Vector2 pos, float radius, float start_angle, float end_angle, Color c, float thickness, float alpha_mod)
@@ -1002,7 +1002,7 @@ namespace Evade
                 float angle = i * segment_angle + start_angle + segment_angle * 0.5f;
                 V = pos + global.AngleToVector(angle) * radius;
                 angle += (float)Math.PI / 2;
-                global.sprite_batch.Draw(global.textures[17], V, null, c, angle, global.texture_centers[17], scale, SpriteEffects.None, 0);
+                global.sprite_batch.Draw(global.textures[(int)TextureList.GRADIENT_CIRCLE], V, null, c, angle, global.texture_centers[(int)TextureList.GRADIENT_CIRCLE], scale, SpriteEffects.None, 0);
             }
         }
     }
