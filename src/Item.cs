@@ -79,8 +79,8 @@ namespace Evade
                 case ItemType.BUBBLE:
                     // Bubble stays alive while dying; MaybeDie counts death_timer down from 10 and
                     // clears alive.
-                    global.particle_manager[2].CreateParticles(position, 4, 0.1f, 0.25f, 0.02f, 0.04f, 3.5f, 4.5f, color, color, 2.5f, 3f); //color ring
-                    global.particle_manager[9].CreateParticles(position, 2, 0.05f, 0.15f, 0.02f, 0.05f, 2f, 3f, Color.White, Color.White, 2.5f, 3f);
+                    global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 4, 0.1f, 0.25f, 0.02f, 0.04f, 3.5f, 4.5f, color, color, 2.5f, 3f); //color ring
+                    global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position, 2, 0.05f, 0.15f, 0.02f, 0.05f, 2f, 3f, Color.White, Color.White, 2.5f, 3f);
                     death_timer = 10f;
                     timer = 0f;
                     dying = true;
@@ -110,8 +110,8 @@ namespace Evade
                         }
                     }
 
-                    global.particle_manager[3].CreateParticles(position, 1, 0.1f, 0.15f, 0.02f, 0.035f, 3.5f, 4f, global.C_dot0, global.C_dot1, 1.8f, 2.2f);
-                    global.particle_manager[0].CreateParticles(position, 20, 3.5f, 5f, 0.12f, 0.06f, 0.35f, -0.002f, global.C_dot0, global.C_dot1);
+                    global.particle_manager[(int)ParticleType.edge_particle].CreateParticles(position, 1, 0.1f, 0.15f, 0.02f, 0.035f, 3.5f, 4f, global.C_dot0, global.C_dot1, 1.8f, 2.2f);
+                    global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 20, 3.5f, 5f, 0.12f, 0.06f, 0.35f, -0.002f, global.C_dot0, global.C_dot1);
                     alive = false;
                     global.dots_collected++;
                     global.FlashCounter(global.counter_id);
@@ -122,10 +122,10 @@ namespace Evade
                 case ItemType.POWER:
                     global.player_power = true;
                     global.player_manager.player[0].power_time = Player.MAX_POWER_TIME;
-                    global.particle_manager[2].CreateParticles(position, 4, 0.03f, 0.1f, 0.03f, 0.05f, 3.5f, 4.5f, color, color, 2.5f, 3f); //color ring
-                    global.particle_manager[1].CreateParticles(position, 120, 4.5f, 5.5f, 0.15f, 0.08f, 0.6f, 0.003f, global.C_friendly2, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.6f));
-                    global.particle_manager[0].CreateParticles(position, 120, 4.5f, 5.5f, 0.12f, 0.06f, 0.8f, -0.0002f, global.C_friendly2, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.6f));
-                    global.particle_manager[10].CreateParticles(position, 2, 0.03f, 0.1f, 0.02f, 0.03f, 2.5f, 3f, Color.White, Color.White, 2.5f, 3f);
+                    global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 4, 0.03f, 0.1f, 0.03f, 0.05f, 3.5f, 4.5f, color, color, 2.5f, 3f); //color ring
+                    global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, 120, 4.5f, 5.5f, 0.15f, 0.08f, 0.6f, 0.003f, global.C_friendly2, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.6f));
+                    global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 120, 4.5f, 5.5f, 0.12f, 0.06f, 0.8f, -0.0002f, global.C_friendly2, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.6f));
+                    global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 2, 0.03f, 0.1f, 0.02f, 0.03f, 2.5f, 3f, Color.White, Color.White, 2.5f, 3f);
                     alive = false;
                     global.player_manager.player[0].PlayShake(VibrationType.POWERUP_PICKUP, 1f);
                     global.audio.PlayCue("pickup_power");
@@ -236,7 +236,7 @@ namespace Evade
                     texture_index = 31;
                     texture_normal = -1;
                     scale2.X = scale2.Y = 0.55f;
-                    rotation = global.RandomRange(0f, 2f * (float)Math.PI);
+                    rotation = global.RandomRange(0f, MathHelper.TwoPi);
                     break;
 
                 case ItemType.POWER:
@@ -246,7 +246,7 @@ namespace Evade
                     texture_index = 2;
                     texture_normal = 51;
                     scale2.X = scale2.Y = 0.25f;
-                    rotation = global.RandomRange(0f, 2f * (float)Math.PI);
+                    rotation = global.RandomRange(0f, MathHelper.TwoPi);
                     break;
 
                 case ItemType.BOOST_UP:
@@ -305,7 +305,7 @@ namespace Evade
                     texture_normal = 51;
                     scale2.X = scale2.Y = 1f;
                     alpha2 = 0.5f;
-                    rotation = global.RandomRange(0f, 2f * (float)Math.PI);
+                    rotation = global.RandomRange(0f, MathHelper.TwoPi);
                     break;
 
                 case ItemType.WARP:
@@ -316,7 +316,7 @@ namespace Evade
                     texture_normal = 53;
                     scale2.X = scale2.Y = 0.3f;
                     alpha2 = 0.5f;
-                    rotation = global.RandomRange(0f, 2f * (float)Math.PI);
+                    rotation = global.RandomRange(0f, MathHelper.TwoPi);
                     break;
             }
             // Must come after the switch, because each case can change size.
@@ -331,8 +331,8 @@ namespace Evade
             {
                 if (type != ItemType.SELECT_LEVEL)
                 {
-                    global.particle_manager[3].CreateParticles(position, 1, 1.1f, 1.3f, -0.03f, -0.015f, -5f, -3.5f, color, color);
-                    global.particle_manager[2].CreateParticles(position, 1, 0.9f, 1.1f, -0.03f, -0.015f, -5f, -3.5f, color, color);
+                    global.particle_manager[(int)ParticleType.edge_particle].CreateParticles(position, 1, 1.1f, 1.3f, -0.03f, -0.015f, -5f, -3.5f, color, color);
+                    global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 1, 0.9f, 1.1f, -0.03f, -0.015f, -5f, -3.5f, color, color);
                 }
                 active = true;
             }
@@ -363,15 +363,15 @@ namespace Evade
                         {
                             float rand = global.RandomRange(0f, MathHelper.TwoPi);
                             Vector2 cpos = position + global.RandomRange(80f, 120f) * timer * global.AngleToVector(rand);
-                            global.particle_manager[1].CreateParticles(cpos, 1, global.AngleToVector(rand + Global.DEGREES_120), 2.2f, 0.5f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.01f, 0.02f), Vector2.One * 0.004f, global.C_friendly3, 1f * alpha);
+                            global.particle_manager[(int)ParticleType.pickup].CreateParticles(cpos, 1, global.AngleToVector(rand + Global.DEGREES_120), 2.2f, 0.5f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.01f, 0.02f), Vector2.One * 0.004f, global.C_friendly3, 1f * alpha);
                         }
                         if (global.RandomBool())
                         {
-                            global.particle_manager[4].CreateParticles(position, 1, Vector2.Zero, 0f, -2.5f * alpha, 0f, global.RandomRange(0f, 2f * (float)Math.PI), global.RandomRange(0.02f, 0.03f), Vector2.One * (global.RandomRange(0.6f, 0.8f) * timer), Vector2.One * global.RandomRange(-0.012f, -0.008f), global.C_friendly3, 0f);
+                            global.particle_manager[(int)ParticleType.upper_dust].CreateParticles(position, 1, Vector2.Zero, 0f, -2.5f * alpha, 0f, global.RandomRange(0f, MathHelper.TwoPi), global.RandomRange(0.02f, 0.03f), Vector2.One * (global.RandomRange(0.6f, 0.8f) * timer), Vector2.One * global.RandomRange(-0.012f, -0.008f), global.C_friendly3, 0f);
                         }
                         else
                         {
-                            global.particle_manager[5].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, 2f * (float)Math.PI), global.RandomRange(0.03f, 0.04f), Vector2.One, Vector2.One * global.RandomRange(-0.02f, -0.015f), color, 0f);
+                            global.particle_manager[(int)ParticleType.rising_dust].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, MathHelper.TwoPi), global.RandomRange(0.03f, 0.04f), Vector2.One, Vector2.One * global.RandomRange(-0.02f, -0.015f), color, 0f);
                         }
                         break;
                     }
@@ -384,11 +384,11 @@ namespace Evade
                     scale.Y = scale.X = (0.5f - (float)Math.Sin(timer) * 0.05f) * (dying ? death_timer * 0.1f : 1f);
                     if (global.RandomBool())
                     {
-                        global.particle_manager[5].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, 2f * (float)Math.PI), global.RandomRange(0.03f, 0.04f), scale * 1.2f, Vector2.One * global.RandomRange(-0.02f, -0.012f), color, 0f);
+                        global.particle_manager[(int)ParticleType.rising_dust].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, MathHelper.TwoPi), global.RandomRange(0.03f, 0.04f), scale * 1.2f, Vector2.One * global.RandomRange(-0.02f, -0.012f), color, 0f);
                     }
                     else
                     {
-                        global.particle_manager[4].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, 2f * (float)Math.PI), global.RandomRange(0.04f, 0.06f), Vector2.One * global.RandomRange(0.4f, 0.5f), Vector2.One * global.RandomRange(-0.01f, -0.007f), global.C_friendly3, 0f);
+                        global.particle_manager[(int)ParticleType.upper_dust].CreateParticles(position, 1, Vector2.Zero, 0f, -2f * alpha, 0f, global.RandomRange(0f, MathHelper.TwoPi), global.RandomRange(0.04f, 0.06f), Vector2.One * global.RandomRange(0.4f, 0.5f), Vector2.One * global.RandomRange(-0.01f, -0.007f), global.C_friendly3, 0f);
                     }
                     break;
                 case ItemType.POWER:
@@ -397,20 +397,20 @@ namespace Evade
                     scale.Y = scale.X = 0.35f + (float)Math.Sin(timer * 3f) * 0.03f;
                     if (global.RandomBool())
                     {
-                        global.particle_manager[2].CreateParticles(position, 1, scale.X * 0.75f, scale.X * 0.75f + 0.02f, 0.005f, 0.007f, 1.2f, 1.5f, global.C_white, global.C_friendly2, 0.4f * alpha, 0.5f * alpha);
-                        global.particle_manager[1].CreateParticles(position, 1, scale.X * 0.75f, scale.X * 0.75f + 0.01f, 0.005f, 0.007f, 1.2f, 1.5f, global.C_friendly2, global.C_friendly2, 0.5f * alpha, 0.7f * alpha);
+                        global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 1, scale.X * 0.75f, scale.X * 0.75f + 0.02f, 0.005f, 0.007f, 1.2f, 1.5f, global.C_white, global.C_friendly2, 0.4f * alpha, 0.5f * alpha);
+                        global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, 1, scale.X * 0.75f, scale.X * 0.75f + 0.01f, 0.005f, 0.007f, 1.2f, 1.5f, global.C_friendly2, global.C_friendly2, 0.5f * alpha, 0.7f * alpha);
                     }
                     Vector2 a = global.RandomUnitVector();
-                    global.particle_manager[1].CreateParticles(position + a * 7f, 1, a, 0.5f, 0.5f, 0.001f, 0f, 0f, Vector2.One * global.RandomRange(0.15f, 0.2f), Vector2.One * 0.002f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.4f), alpha * 0.8f);
+                    global.particle_manager[(int)ParticleType.pickup].CreateParticles(position + a * 7f, 1, a, 0.5f, 0.5f, 0.001f, 0f, 0f, Vector2.One * global.RandomRange(0.15f, 0.2f), Vector2.One * 0.002f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.4f), alpha * 0.8f);
                     a = global.RandomUnitVector();
-                    global.particle_manager[0].CreateParticles(position + a * 5f, 1, a, 1f, 0.8f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.1f, 0.15f), Vector2.One * 0.001f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.4f), alpha * 0.6f);
+                    global.particle_manager[(int)ParticleType.fleck].CreateParticles(position + a * 5f, 1, a, 1f, 0.8f, 0.003f, 0f, 0f, Vector2.One * global.RandomRange(0.1f, 0.15f), Vector2.One * 0.001f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.4f), alpha * 0.6f);
                     break;
                 case ItemType.DOT:
                     timer -= Global.FRAMETIME;
                     if (timer < 0f)
                     {
                         color = global.RandomDotColor();
-                        global.particle_manager[1].CreateParticles(position, 1, 0.25f, 0.25f, 0.006f * (2f + highlight), 0.008f * (2f + highlight), 1.5f, 2f, color, global.C_white, 0.6f * (1f + highlight), 0.8f * (1f + highlight));
+                        global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, 1, 0.25f, 0.25f, 0.006f * (2f + highlight), 0.008f * (2f + highlight), 1.5f, 2f, color, global.C_white, 0.6f * (1f + highlight), 0.8f * (1f + highlight));
                         timer = global.RandomRange(0.4f, 0.8f);
                     }
 
@@ -438,11 +438,11 @@ namespace Evade
                         Vector2 dir = global.AngleToVector(rotation + MathHelper.PiOver2);
                         if (alternate)
                         {
-                            global.particle_manager[6].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + MathHelper.PiOver2, 1.5f, Vector2.One * 0.375f, 1.5f, color);
+                            global.particle_manager[(int)ParticleType.damage_dot].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + MathHelper.PiOver2, 1.5f, Vector2.One * 0.375f, 1.5f, color);
                         }
                         else
                         {
-                            global.particle_manager[6].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + MathHelper.PiOver2, 1.5f, Vector2.One * 0.375f, 1.5f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.5f));
+                            global.particle_manager[(int)ParticleType.damage_dot].CreateArrowParticles(position - dir * 60f, 1, dir, rotation + MathHelper.PiOver2, 1.5f, Vector2.One * 0.375f, 1.5f, Color.Lerp(global.C_friendly2, global.C_friendly1, 0.5f));
                         }
                         alternate = !alternate;
                         highlight = 0f;
@@ -537,11 +537,11 @@ namespace Evade
                         // spreads. The same split is used on use.
                         if (level < 2)
                         {
-                            global.particle_manager[9].CreateSpreadHParticles(position, 25f, 1, 1.75f, 2.75f, 0.4f, 0.5f, -0.01f, -1f, -0.8f, Color.White, 0.2f);
+                            global.particle_manager[(int)ParticleType.normal_render].CreateSpreadHParticles(position, 25f, 1, 1.75f, 2.75f, 0.4f, 0.5f, -0.01f, -1f, -0.8f, Color.White, 0.2f);
                         }
                         else
                         {
-                            global.particle_manager[9].CreateSpreadVParticles(position, 25f, 1, 1.75f, 2.75f, 0.4f, 0.5f, -0.01f, -1f, -0.8f, Color.White, 0.2f);
+                            global.particle_manager[(int)ParticleType.normal_render].CreateSpreadVParticles(position, 25f, 1, 1.75f, 2.75f, 0.4f, 0.5f, -0.01f, -1f, -0.8f, Color.White, 0.2f);
                         }
                     }
                     break;
@@ -550,7 +550,7 @@ namespace Evade
                     timer -= Global.FRAMETIME;
                     if (timer < 0f)
                     {
-                        global.particle_manager[10].CreateParticles(position, 1, 2.75f, 3.25f, -0.025f, -0.015f, -1f, -0.7f, Color.White, Color.White, 0f, 0f);
+                        global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 1, 2.75f, 3.25f, -0.025f, -0.015f, -1f, -0.7f, Color.White, Color.White, 0f, 0f);
                         timer = global.RandomRange(0.35f, 0.5f);
                     }
                     // Pulls the player every frame, regardless of contact.
@@ -591,8 +591,8 @@ namespace Evade
 
                                 global.player_manager.player[i].AddMotion(3f * direction);
 
-                                global.particle_manager[2].CreateParticles(position, 1, 0.08f, 0.12f, 0.02f, 0.03f, 3.5f, 4.5f, color, color, 2f, 2f);
-                                global.particle_manager[10].CreateParticles(position, 1, 0.05f, 0.1f, 0.02f, 0.03f, 3f, 4f, Color.White, Color.White, 2.5f, 2.5f);
+                                global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 1, 0.08f, 0.12f, 0.02f, 0.03f, 3.5f, 4.5f, color, color, 2f, 2f);
+                                global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 1, 0.05f, 0.1f, 0.02f, 0.03f, 3f, 4f, Color.White, Color.White, 2.5f, 2.5f);
                                 // Timer is 0 only after the 0.3 s cooldown runs out, so the boost
                                 // sound plays at most once per 0.3 s while the push is applied
                                 // every frame.
@@ -617,11 +617,11 @@ namespace Evade
 
                                 if (level < 2)
                                 {
-                                    global.particle_manager[9].CreateSpreadHParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
+                                    global.particle_manager[(int)ParticleType.normal_render].CreateSpreadHParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
                                 }
                                 else
                                 {
-                                    global.particle_manager[9].CreateSpreadVParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
+                                    global.particle_manager[(int)ParticleType.normal_render].CreateSpreadVParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
                                 }
 
                                 global.audio.PlayCue("fluid_warp");
@@ -634,7 +634,7 @@ namespace Evade
                                 {
                                     if (global.RandomRange(0f, 1f) > 0.8f)
                                     {
-                                        global.particle_manager[2].CreateParticles(position, 1, scale.X, scale.X, 0.012f, 0.015f, 0.3f, 0.4f, color, color, 0.2f, 0.25f);
+                                        global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 1, scale.X, scale.X, 0.012f, 0.015f, 0.3f, 0.4f, color, color, 0.2f, 0.25f);
                                     }
                                     if (!expanded)
                                     {
@@ -662,8 +662,8 @@ namespace Evade
                                     {
                                         global.audio.PlayCue("ui_select");
                                         global.player_manager.player[0].PlayShake(VibrationType.MENU_PRESS, 1f);
-                                        global.particle_manager[2].CreateParticles(position, 5, scale.X, scale.X * 1.1f, 0.05f, 0.065f, 1.5f, 2f, color, color, 0.8f, 1f);
-                                        global.particle_manager[0].CreateParticles(position, 1, scale.X * 2f, scale.X * 2f, 0f, 0f, 1.5f, 1.5f, color, color, 0.8f, 0.8f);
+                                        global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 5, scale.X, scale.X * 1.1f, 0.05f, 0.065f, 1.5f, 2f, color, color, 0.8f, 1f);
+                                        global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 1, scale.X * 2f, scale.X * 2f, 0f, 0f, 1.5f, 1.5f, color, color, 0.8f, 0.8f);
                                         if (level < 51)
                                         {
                                             global.next_level = level;

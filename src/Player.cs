@@ -452,16 +452,16 @@ namespace Evade
 
             global.camera.ZoomLevel(false);
 
-            global.particle_manager[ 0].CreateParticles(position, 200, 8.0f, 11.0f, 0.1f, 0.04f, 0.45f, -0.001f, global.C_friendly2, global.C_friendly2);
-            global.particle_manager[ 1].CreateParticles(position, 120, 9.0f, 10.0f, 0.15f, 0.08f, 0.45f, 0.002f, global.C_friendly2, global.C_friendly2);
-            global.particle_manager[ 0].CreateParticles(position, 120, 2.0f, 3.5f, 0.12f, 0.06f, 0.4f, -0.001f, global.C_friendly2, global.C_friendly2);
-            global.particle_manager[ 1].CreateParticles(position,  40, 1.5f, 3.0f, 0.2f, 0.1f, 0.4f, 0.002f, global.C_friendly2, global.C_friendly2);
+            global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 200, 8.0f, 11.0f, 0.1f, 0.04f, 0.45f, -0.001f, global.C_friendly2, global.C_friendly2);
+            global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, 120, 9.0f, 10.0f, 0.15f, 0.08f, 0.45f, 0.002f, global.C_friendly2, global.C_friendly2);
+            global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 120, 2.0f, 3.5f, 0.12f, 0.06f, 0.4f, -0.001f, global.C_friendly2, global.C_friendly2);
+            global.particle_manager[(int)ParticleType.pickup].CreateParticles(position,  40, 1.5f, 3.0f, 0.2f, 0.1f, 0.4f, 0.002f, global.C_friendly2, global.C_friendly2);
             
-            global.particle_manager[ 2].CreateParticles(position, 4, 0.1f, 0.15f, 0.05f, 0.08f, 5f, 6.5f, color, color, 2f, 3.5f);
+            global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 4, 0.1f, 0.15f, 0.05f, 0.08f, 5f, 6.5f, color, color, 2f, 3.5f);
 
-            global.particle_manager[ 9].CreateParticles(position, 30, 9.0f, 10.0f, 0.12f, 0.07f, 0.35f, 0.001f, Color.White, Color.White);
-            global.particle_manager[ 9].CreateParticles(position, 15, 1.5f, 2.5f, 0.12f, 0.07f, 0.35f, 0.001f, Color.White, Color.White);
-            global.particle_manager[10].CreateParticles(position, 3, 0.1f, 0.15f, 0.01f, 0.05f, 0.4f, 0.5f, Color.White, Color.White, 1.1f, 1.2f);
+            global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position, 30, 9.0f, 10.0f, 0.12f, 0.07f, 0.35f, 0.001f, Color.White, Color.White);
+            global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position, 15, 1.5f, 2.5f, 0.12f, 0.07f, 0.35f, 0.001f, Color.White, Color.White);
+            global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 3, 0.1f, 0.15f, 0.01f, 0.05f, 0.4f, 0.5f, Color.White, Color.White, 1.1f, 1.2f);
 
             PlayShake(VibrationType.PLAYER_DEATH, 1f, false);
             global.camera.PlayShake(CameraShakeType.BIG_EXPLOSION, 1f, true);
@@ -507,15 +507,15 @@ namespace Evade
                 {
                     warping = false;
 
-                    global.particle_manager[10].CreateParticles(position, 1, 0.05f, 0.1f, 0.02f, 0.03f, 3f, 4f, Color.White, Color.White, 2.5f, 2.5f);
+                    global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 1, 0.05f, 0.1f, 0.02f, 0.03f, 3f, 4f, Color.White, Color.White, 2.5f, 2.5f);
                     global.CreateExplosion(position, 600f, 0f, 10f, 10f, color);
 
                     // warp_type 0 and 1 produce a horizontal burst; larger values produce a
                     // vertical one.
                     if(warp_type < 2)
-                        global.particle_manager[9].CreateSpreadHParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
+                        global.particle_manager[(int)ParticleType.normal_render].CreateSpreadHParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
                     else
-                        global.particle_manager[9].CreateSpreadVParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
+                        global.particle_manager[(int)ParticleType.normal_render].CreateSpreadVParticles(position, 45f, 10, 2f, 4.5f, 0.4f, 0.5f, -0.007f, -1f, -0.8f, Color.White, 0.2f);
                 }
             }
             else
@@ -531,14 +531,14 @@ namespace Evade
                     for (int i = 0; i < 2; i++)
                     {
                         temp_v = global.RandomUnitVector();
-                        global.particle_manager[ 1].CreateParticles(position + temp_v * radius, 1, -temp_v, 2f * (1.3f - alpha), -1f, 0.001f, 0f, 0f, Vector2.One, Vector2.One * -0.015f, color, 0f);
-                        global.particle_manager[ 9].CreateParticles(position + temp_v * radius, 1, -temp_v, 2f * (1.3f - alpha), -1f, 0.001f, 0f, 0f, Vector2.One * 0.6f, Vector2.One * -0.025f, Color.White, 0f);
+                        global.particle_manager[(int)ParticleType.pickup].CreateParticles(position + temp_v * radius, 1, -temp_v, 2f * (1.3f - alpha), -1f, 0.001f, 0f, 0f, Vector2.One, Vector2.One * -0.015f, color, 0f);
+                        global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position + temp_v * radius, 1, -temp_v, 2f * (1.3f - alpha), -1f, 0.001f, 0f, 0f, Vector2.One * 0.6f, Vector2.One * -0.025f, Color.White, 0f);
                         
                     }
                     for (int i = 0; i < 6; i++)
                     {
                         temp_v = global.RandomUnitVector();
-                        global.particle_manager[ 0].CreateParticles(position + temp_v * radius * 1.3f, 1, -temp_v, 4f * (1.3f - alpha), -1.5f, 0.001f, 0f, 0f, Vector2.One * global.RandomRange(0.2f, 0.3f), Vector2.One * -0.01f, color, 0f);
+                        global.particle_manager[(int)ParticleType.fleck].CreateParticles(position + temp_v * radius * 1.3f, 1, -temp_v, 4f * (1.3f - alpha), -1.5f, 0.001f, 0f, 0f, Vector2.One * global.RandomRange(0.2f, 0.3f), Vector2.One * -0.01f, color, 0f);
                     }
 
                     // This fires on the single frame alpha crosses 0.995. Because of the step
@@ -546,16 +546,16 @@ namespace Evade
                     // cues start once.
                     if (alpha > 0.995f)
                     {
-                        global.particle_manager[ 0].CreateParticles(position, 30, 5.0f, 6.5f, 0.13f, 0.05f, 1.2f, -0.002f, color, color);
-                        global.particle_manager[ 0].CreateParticles(position, 30, 5.0f, 6.5f, 0.13f, 0.05f, 1.0f, -0.002f, color, color);
-                        global.particle_manager[ 0].CreateParticles(position, 30, 4.5f, 6.5f, 0.15f, 0.05f, 1.0f, -0.002f, color, color);
-                        global.particle_manager[ 0].CreateParticles(position, 30, 4.5f, 6.5f, 0.15f, 0.05f, 0.8f, -0.002f, color, color);
+                        global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 30, 5.0f, 6.5f, 0.13f, 0.05f, 1.2f, -0.002f, color, color);
+                        global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 30, 5.0f, 6.5f, 0.13f, 0.05f, 1.0f, -0.002f, color, color);
+                        global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 30, 4.5f, 6.5f, 0.15f, 0.05f, 1.0f, -0.002f, color, color);
+                        global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 30, 4.5f, 6.5f, 0.15f, 0.05f, 0.8f, -0.002f, color, color);
 
-                        global.particle_manager[ 1].CreateParticles(position, Player.MAX_ACTIVE_SHAKES, 4.5f, 6.0f, 0.4f, 0.2f, 1.0f, 0.002f, color, color);
-                        global.particle_manager[ 1].CreateParticles(position, Player.MAX_ACTIVE_SHAKES, 4.5f, 6.0f, 0.3f, 0.2f, 0.9f, 0.003f, color, color);
-                        global.particle_manager[ 1].CreateParticles(position, Player.MAX_ACTIVE_SHAKES, 4.5f, 6.0f, 0.2f, 0.2f, 0.8f, 0.004f, color, color);
+                        global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, Player.MAX_ACTIVE_SHAKES, 4.5f, 6.0f, 0.4f, 0.2f, 1.0f, 0.002f, color, color);
+                        global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, Player.MAX_ACTIVE_SHAKES, 4.5f, 6.0f, 0.3f, 0.2f, 0.9f, 0.003f, color, color);
+                        global.particle_manager[(int)ParticleType.pickup].CreateParticles(position, Player.MAX_ACTIVE_SHAKES, 4.5f, 6.0f, 0.2f, 0.2f, 0.8f, 0.004f, color, color);
 
-                        global.particle_manager[ 9].CreateParticles(position, 30, 4.5f, 6.0f, 0.15f, 0.1f, 0.7f, 0.001f, Color.White, Color.White);
+                        global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position, 30, 4.5f, 6.0f, 0.15f, 0.1f, 0.7f, 0.001f, Color.White, Color.White);
 
                         PlayShake(VibrationType.PLAYER_DAMAGE, 1f, false);
 
@@ -587,14 +587,14 @@ namespace Evade
                     // particle effects
                     float temp_v = 0.4f + Math.Min(speed * 0.04f, 0.4f);
 
-                    global.particle_manager[ 1].CreateParticles(position,  1,                            direction, 0.0f, 0.4f, 0.01f, 0f,    0f,    Vector2.One * 0.02f * size,          Vector2.One * -0.002f,                   color, temp_v);
-                    global.particle_manager[ 0].CreateParticles(position + (global.RandomUnitVector() * size * 0.4f),  1, direction, 0.05f * speed, 0.35f, 0.001f, 0f,    0f,    Vector2.One * global.RandomRange(0.1f, 0.2f), Vector2.One * -0.001f,                   color, temp_v);
-                    global.particle_manager[ 0].CreateParticles(position + (global.RandomUnitVector() * size * 0.7f),  1, direction, 0.1f * speed, 0.35f,  0.001f, 0f,    0f,    Vector2.One * global.RandomRange(0.05f, 0.15f), Vector2.One * -0.001f,                   color, temp_v);
-                    global.particle_manager[ 9].CreateParticles(position,  1,                            direction,  0.0f, 0.35f, 0.01f, 0f,    0f,    Vector2.One * 0.01f * size,          Vector2.One * -0.001f, Color.White, temp_v);
+                    global.particle_manager[(int)ParticleType.pickup].CreateParticles(position,  1,                            direction, 0.0f, 0.4f, 0.01f, 0f,    0f,    Vector2.One * 0.02f * size,          Vector2.One * -0.002f,                   color, temp_v);
+                    global.particle_manager[(int)ParticleType.fleck].CreateParticles(position + (global.RandomUnitVector() * size * 0.4f),  1, direction, 0.05f * speed, 0.35f, 0.001f, 0f,    0f,    Vector2.One * global.RandomRange(0.1f, 0.2f), Vector2.One * -0.001f,                   color, temp_v);
+                    global.particle_manager[(int)ParticleType.fleck].CreateParticles(position + (global.RandomUnitVector() * size * 0.7f),  1, direction, 0.1f * speed, 0.35f,  0.001f, 0f,    0f,    Vector2.One * global.RandomRange(0.05f, 0.15f), Vector2.One * -0.001f,                   color, temp_v);
+                    global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position,  1,                            direction,  0.0f, 0.35f, 0.01f, 0f,    0f,    Vector2.One * 0.01f * size,          Vector2.One * -0.001f, Color.White, temp_v);
 
                     if (global.player_power)
                     {
-                        global.particle_manager[ 9].CreateParticles(position,  1,                            0.45f,  0.5f, 0.002f, 0.003f, 0.4f,    0.5f,    Color.White,          Color.White, 0.8f * global.player_fade, 0.9f * global.player_fade);
+                        global.particle_manager[(int)ParticleType.normal_render].CreateParticles(position,  1,                            0.45f,  0.5f, 0.002f, 0.003f, 0.4f,    0.5f,    Color.White,          Color.White, 0.8f * global.player_fade, 0.9f * global.player_fade);
                     }
 
                     UpdateLoopingAudio();
@@ -608,8 +608,8 @@ namespace Evade
                         power_time = Math.Max(0f, power_time - Global.FRAMETIME);
                         if (power_time == 0f)
                         {
-                            global.particle_manager[ 2].CreateParticles(position, 2, 0.3f, 0.4f, 0.02f, 0.035f, 2f, 3f, global.C_friendly1, global.C_friendly0, 1.2f, 1.8f);
-                            global.particle_manager[10].CreateParticles(position, 1, 0.3f, 0.4f, 0.04f, 0.045f, 2f, 2.5f, Color.White, Color.White, 1.2f, 1.5f);
+                            global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 2, 0.3f, 0.4f, 0.02f, 0.035f, 2f, 3f, global.C_friendly1, global.C_friendly0, 1.2f, 1.8f);
+                            global.particle_manager[(int)ParticleType.normal_render2].CreateParticles(position, 1, 0.3f, 0.4f, 0.04f, 0.045f, 2f, 2.5f, Color.White, Color.White, 1.2f, 1.5f);
                             global.CreateExplosion(position, 650f, 0f, 3f, 3f, Color.White);
                             PlayShake(VibrationType.PLAYER_DAMAGE, 1.3f, false);
                             global.audio.PlayCue("power_end");
@@ -633,7 +633,7 @@ namespace Evade
                             // In the last second of power, fmm grows from 0.25 to 1.25, so the
                             // warning bursts grow stronger as time runs out.
                             float fmm = 1.25f - power_time;
-                            global.particle_manager[2].CreateParticles(position, 1, 0.3f, 0.35f, 0.02f, 0.025f, 3f, 3.5f, global.C_friendly1, global.C_friendly0, 0.8f * fmm, 1f * fmm);
+                            global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 1, 0.3f, 0.35f, 0.02f, 0.025f, 3f, 3.5f, global.C_friendly1, global.C_friendly0, 0.8f * fmm, 1f * fmm);
                             global.CreateExplosion(position, 400f * fmm, 0f, 1f * fmm, 1f, Color.White);
                         }
                         global.player_fade = Math.Max(0f, global.player_fade - Global.FRAMETIME);
