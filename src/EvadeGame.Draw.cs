@@ -877,8 +877,8 @@ namespace Evade
                             {
                                 // Enemy circles smaller than 110 use texture 58 spinning at -2
                                 // times the pulse. Larger ones use texture 59.
-                                int texture_i = blocker_manager.blocker[i].size < 110f ? 58 : 59;
-                                float r = texture_i == 58 ? global.game.pulse_out * -2 : global.game.pulse_out;
+                                int texture_i = blocker_manager.blocker[i].size < 110f ? (int)TextureList.RAY_FG : (int)TextureList.RAY_FG2;
+                                float r = texture_i == (int)TextureList.RAY_FG ? global.game.pulse_out * -2 : global.game.pulse_out;
                                 sprite_batch.Draw(this.textures[texture_i],
                                     global.PositionTransform(blocker_manager.blocker[i].position),
                                     null,

@@ -206,15 +206,15 @@ namespace Evade
                     // larger glow.
                     if (global.level_num % 5 == 0)
                     {
-                        texture_index = 11;
-                        texture_normal = 56;
+                        texture_index = (int)TextureList.INVERTED_RING;
+                        texture_normal = (int)TextureList.NORMAL_INVERT;
                         scale.X = scale.Y = 0.2f;
                         scale2.X = scale2.Y = 0.14f;
                     }
                     else
                     {
-                        texture_index = 15;
-                        texture_normal = 51;
+                        texture_index = (int)TextureList.CIRCLE;
+                        texture_normal = (int)TextureList.NORMAL_CIRCLE2;
                         scale.X = scale.Y = 0.2f;
                         scale2.X = scale2.Y = 0.1f;
                     }
@@ -233,7 +233,7 @@ namespace Evade
                     scale.X = scale.Y = 0.5f;
                     size = 35f;
                     color = global.C_white;
-                    texture_index = 31;
+                    texture_index = (int)TextureList.SWIRL;
                     texture_normal = -1;
                     scale2.X = scale2.Y = 0.55f;
                     rotation = global.RandomRange(0f, MathHelper.TwoPi);
@@ -243,8 +243,8 @@ namespace Evade
                     scale.X = scale.Y = 0.35f;
                     size = 35f;
                     color = global.C_white;
-                    texture_index = 2;
-                    texture_normal = 51;
+                    texture_index = (int)TextureList.POWER_SPIKES;
+                    texture_normal = (int)TextureList.NORMAL_CIRCLE2;
                     scale2.X = scale2.Y = 0.25f;
                     rotation = global.RandomRange(0f, MathHelper.TwoPi);
                     break;
@@ -274,7 +274,7 @@ namespace Evade
                     // The sprite points along +Y, so a quarter turn is added to align the arrow
                     // with direction.
                     rotation = global.VectorToAngle(direction) + MathHelper.PiOver2;
-                    texture_index = 6;
+                    texture_index = (int)TextureList.ARROWS;
                     texture_normal = -1;
                     // The four directional types collapse into BOOST once direction is set, so
                     // Update and collision only ever see BOOST for live boosts.
@@ -286,8 +286,8 @@ namespace Evade
                     scale.X = scale.Y = 1f;
                     size = 140f;
                     color = global.C_friendly0;
-                    texture_index = 26;
-                    texture_normal = 51;
+                    texture_index = (int)TextureList.GRADIENT_RING;
+                    texture_normal = (int)TextureList.NORMAL_CIRCLE2;
                     scale2.X = scale2.Y = 1.25f;
                     locked = false;
                     active = true;
@@ -301,8 +301,8 @@ namespace Evade
                     scale.X = scale.Y = 1.5f;
                     size = 30f;
                     color = global.C_friendly2;
-                    texture_index = 17;
-                    texture_normal = 51;
+                    texture_index = (int)TextureList.GRADIENT_CIRCLE;
+                    texture_normal = (int)TextureList.NORMAL_CIRCLE2;
                     scale2.X = scale2.Y = 1f;
                     alpha2 = 0.5f;
                     rotation = global.RandomRange(0f, MathHelper.TwoPi);
@@ -312,8 +312,8 @@ namespace Evade
                     scale.X = scale.Y = 0.5f;
                     size = 35f;
                     color = global.C_friendly2;
-                    texture_index = 11;
-                    texture_normal = 53;
+                    texture_index = (int)TextureList.INVERTED_RING;
+                    texture_normal = (int)TextureList.NORMAL_RINGS2;
                     scale2.X = scale2.Y = 0.3f;
                     alpha2 = 0.5f;
                     rotation = global.RandomRange(0f, MathHelper.TwoPi);

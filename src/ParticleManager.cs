@@ -47,37 +47,37 @@ namespace Evade
             switch (type)
             {
                 case ParticleType.fleck:
-                    texture_index = 15;
+                    texture_index = (int)TextureList.CIRCLE;
                     break;
                 case ParticleType.light:
-                    texture_index = 17;
+                    texture_index = (int)TextureList.GRADIENT_CIRCLE;
                     break;
                 case ParticleType.spark:
-                    texture_index = 26;
+                    texture_index = (int)TextureList.GRADIENT_RING;
                     break;
                 case ParticleType.edge_particle:
-                    texture_index = 11;
+                    texture_index = (int)TextureList.INVERTED_RING;
                     break;
                 case ParticleType.pickup:
-                    texture_index = 17;
+                    texture_index = (int)TextureList.GRADIENT_CIRCLE;
                     break;
                 case ParticleType.upper_dust:
-                    texture_index = 30;
+                    texture_index = (int)TextureList.ARC_FADED;
                     break;
                 case ParticleType.rising_dust:
-                    texture_index = 31;
+                    texture_index = (int)TextureList.SWIRL;
                     break;
                 case ParticleType.damage_dot:
-                    texture_index = 32;
+                    texture_index = (int)TextureList.ARROW;
                     break;
                 case ParticleType.glow_dot:
-                    texture_index = 27;
+                    texture_index = (int)TextureList.LIGHT_SHAFTS;
                     break;
                 case ParticleType.normal_render:
-                    texture_index = 51;
+                    texture_index = (int)TextureList.NORMAL_CIRCLE2;
                     break;
                 case ParticleType.normal_render2:
-                    texture_index = 53;
+                    texture_index = (int)TextureList.NORMAL_RINGS2;
                     break;
             }
         }
