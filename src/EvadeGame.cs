@@ -720,7 +720,7 @@ namespace Evade
                 state_timer += Global.FRAMETIME;
                 switch (sub_state)
                 {
-                    case 0:
+                    case (int)GameSubState.SPAWN:
                         // The reset must run before SpawnLevel, or the new level's entities would
                         // mix with the old ones.
                         ResetGameplay();
@@ -733,7 +733,7 @@ namespace Evade
                         camera.scale = 0.4f;
                         camera.zoom_in = 0f;
 
-                        sub_state = 1;
+                        sub_state = (int)GameSubState.DOTS_SPAWN;
                         camera_fade = 0f;
                         state_timer = 0f;
 
@@ -791,7 +791,7 @@ namespace Evade
                         }
                         break;
 
-                    case 1:
+                    case (int)GameSubState.DOTS_SPAWN:
                         global.bloom.brightness_overload = Math.Max(global.bloom.brightness_overload - 0.005f, 0f);
                         // camera_fade grows by 0.0001 per update up to 0.02, reached after 200
                         // updates. Each update then moves scale that fraction of the way toward
@@ -810,7 +810,7 @@ namespace Evade
 
                         if (state_timer > 2f)
                         {
-                            sub_state = 2;
+                            sub_state = (int)GameSubState.GAMEPLAY;
 
                             if (global.level_num > 0)
                             {
@@ -830,7 +830,7 @@ namespace Evade
 
                         break;
 
-                    case 2:
+                    case (int)GameSubState.GAMEPLAY:
 
                         // player_moved is set to 1 on the first move and advanced here to 2, so
                         // the timer toggles on only once per attempt.
@@ -874,7 +874,7 @@ namespace Evade
 
                             ResetGameplay();
                             global.level_num = 0;
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                             KillAllUI();
                             player_manager.player[0].PlayShake(VibrationType.MENU_PRESS, 0.5f, false);
 
@@ -883,7 +883,7 @@ namespace Evade
                         }
                         else if (global.player_manager.Killed())
                         {
-                            sub_state = 4;
+                            sub_state = (int)GameSubState.KILL_PLAYER;
                             camera_fade = 0f;
                             state_timer = 0f;
 
@@ -906,7 +906,7 @@ namespace Evade
 
                         else if (global.dots_total == global.dots_collected)
                         {
-                            sub_state = 3;
+                            sub_state = (int)GameSubState.KILL_ENEMY;
                             state_timer = 0f;
 
                             global.end_level = true;
@@ -948,13 +948,13 @@ namespace Evade
                         }
                         else if (global.next_level > -1)
                         {
-                            sub_state = 6;
+                            sub_state = (int)GameSubState.WARP_TO_LEVEL;
                             state_timer = 0f;
                         }
 
                         break;
 
-                    case 4:
+                    case (int)GameSubState.KILL_PLAYER:
                         global.bloom.brightness_overload = Math.Min(global.bloom.brightness_overload + 0.002f, 1.0f);
 
                         camera_fade = Math.Min(0.02f, camera_fade + 0.0001f);
@@ -969,7 +969,7 @@ namespace Evade
                         if (state_timer > 2f)
                         {
                             ResetGameplay();
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                             ui_manager[1].DestroyType(UIElementType.BUTTON_POPUP2);
                             
                         }
@@ -991,7 +991,7 @@ namespace Evade
                             global.level_stats[global.level_num - 1].locked = false;
                             
                             
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                             global.ResetTimer(timer_id);
                             ResetGameplay();
                             ui_manager[1].DestroyType(UIElementType.BUTTON_POPUP2);
@@ -1001,7 +1001,7 @@ namespace Evade
                         
                         break;
 
-                    case 3:
+                    case (int)GameSubState.KILL_ENEMY:
                         camera.scale = camera.scale * (1f - camera_fade) + 0.4f * camera_fade;
 
                         // The radius clearing enemies grows at 0.12 times (width plus height) per
@@ -1016,11 +1016,11 @@ namespace Evade
                             // The default is the next unlocked level other than the current one.
                             next_level = NextUnlockedLevel(global.level_num);
 
-                            sub_state = 5;
+                            sub_state = (int)GameSubState.SELECT_LEVEL;
                         }
                         break;
 
-                    case 5:
+                    case (int)GameSubState.SELECT_LEVEL:
                         
 
                         camera.scale = camera.scale * (1f - camera_fade) + 0.4f * camera_fade;
@@ -1033,7 +1033,7 @@ namespace Evade
                         // and Y returns to the hub with a full save.
                         if (input.Controllers[0].ButtonX == 1)
                         {
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                             global.ResetTimer(timer_id);
                             ResetGameplay();
 
@@ -1060,7 +1060,7 @@ namespace Evade
                             {
                                 global.level_num = next_level;
                             }
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                             ui_manager[1].DestroyType(UIElementType.BUTTON_POPUP2);
                             
                         }
@@ -1076,7 +1076,7 @@ namespace Evade
 
                             global.level_num = 0;
 
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                             ui_manager[1].DestroyType(UIElementType.BUTTON_POPUP2);
                         }
                         else if (input.Controllers[0].ButtonRB == 1)
@@ -1101,7 +1101,7 @@ namespace Evade
 
                     // Fades to white between 0.5 s and 1 s, then loads the level picked on the hub
                     // and clears the pending pick.
-                    case 6:
+                    case (int)GameSubState.WARP_TO_LEVEL:
                         camera.scale = camera.scale * (1f - camera_fade) + 0.4f * camera_fade;
                         global.bloom.brightness_overload = Math.Min(global.bloom.brightness_overload + 0.002f, 1.0f);
                         if (state_timer > 0.5f)
@@ -1114,7 +1114,7 @@ namespace Evade
                             ResetGameplay();
                             global.level_num = global.next_level;
                             global.next_level = -1;
-                            sub_state = 0;
+                            sub_state = (int)GameSubState.SPAWN;
                         }
                         break;
                 }
@@ -1405,12 +1405,12 @@ namespace Evade
                         pause_state = 0;
                         ui_manager[0].DestroyType(UIElementType.BUTTON_POPUP);
                         ui_manager[0].DestroyType(UIElementType.TITLE_POPUP);
-                        sub_state = 0;
+                        sub_state = (int)GameSubState.SPAWN;
                         global.ResetTimer(timer_id);
                         ResetGameplay();
                         ui_manager[1].DestroyType(UIElementType.BUTTON_POPUP2);
                     }
-                    else if (input.Controllers[0].ButtonLT == 1 && global.game.sub_state != 5)
+                    else if (input.Controllers[0].ButtonLT == 1 && global.game.sub_state != (int)GameSubState.SELECT_LEVEL)
                     {
                         global.PlayNextGameplayTrack();
                     }

@@ -162,7 +162,7 @@ namespace Evade
             {
                 // The swirl is skipped when sub_state is 3; its strength stays 0.5 until the last
                 // second, then falls linearly to 0.
-                if (global.game.sub_state != 3)
+                if (global.game.sub_state != (int)GameSubState.KILL_ENEMY)
                 {
                     global.enemy_manager.SwirlEnemies(position, 850f, 0.15f, death_timer < 1f ? death_timer * 0.5f : 0.5f);
                 }
@@ -630,7 +630,7 @@ namespace Evade
                             {
                                 // Extra bubbles (51 and up) always respond. Level bubbles respond
                                 // only when unlocked and sub_state is 2; level is one-based here.
-                                if (level >= 51 || (!global.level_stats[level - 1].locked && global.game.sub_state == 2))
+                                if (level >= 51 || (!global.level_stats[level - 1].locked && global.game.sub_state == (int)GameSubState.GAMEPLAY))
                                 {
                                     if (global.RandomRange(0f, 1f) > 0.8f)
                                     {
@@ -719,7 +719,7 @@ namespace Evade
                                         }
                                     }
                                 }
-                                else if ((level < 51 && (global.level_stats[level - 1].locked && global.game.sub_state == 2 && level > 30)))
+                                else if ((level < 51 && (global.level_stats[level - 1].locked && global.game.sub_state == (int)GameSubState.GAMEPLAY && level > 30)))
                                 {
                                     int notify = -1;
                                     if (!global.ui_manager[1].TypeExists(UIElementType.BONUS_LOCK_POPUP))

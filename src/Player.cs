@@ -658,7 +658,7 @@ namespace Evade
                     pulse           = (pulse + 0.1f) % MathHelper.TwoPi;
                     // The zoom is forced off except in sub_states 2, 3 and 5, where ProcessInput
                     // or game code controls it.
-                    if (global.game.sub_state != 2 && global.game.sub_state != 3 && global.game.sub_state != 5)
+                    if (global.game.sub_state != (int)GameSubState.GAMEPLAY && global.game.sub_state != (int)GameSubState.KILL_ENEMY && global.game.sub_state != (int)GameSubState.SELECT_LEVEL)
                     {
                         global.camera.ZoomLevel(false);
                     }
@@ -779,7 +779,7 @@ namespace Evade
         {
             // This condition guards only the if/else that follows: in sub_state 3, zoom and
             // zoom_speed are left untouched.
-            if (global.game.sub_state != 3)
+            if (global.game.sub_state != (int)GameSubState.KILL_ENEMY)
             if (global.level_num > 0 && (input.Controllers[player_num].ButtonA > 0 || input.Controllers[player_num].ButtonRT > 0))
             {
                 global.camera.ZoomLevel(true);
@@ -847,25 +847,25 @@ namespace Evade
 
             if(input.Controllers[player_num].ButtonLT == 1)
             {
-                if(global.game.sub_state != 5)
+                if(global.game.sub_state != (int)GameSubState.SELECT_LEVEL)
                 {
                     global.PlayNextGameplayTrack();
                 }
             }
 
-            if (input.Controllers[player_num].ButtonX == 1 && global.level_num > 0 && global.game.sub_state == 2)
+            if (input.Controllers[player_num].ButtonX == 1 && global.level_num > 0 && global.game.sub_state == (int)GameSubState.GAMEPLAY)
             {
-                global.game.sub_state = 0;
+                global.game.sub_state = (int)GameSubState.SPAWN;
                 global.ResetTimer(global.game.timer_id);
             }
 
-            if (input.Controllers[player_num].ButtonY == 1 && global.level_num > 0 && global.game.sub_state == 2)
+            if (input.Controllers[player_num].ButtonY == 1 && global.level_num > 0 && global.game.sub_state == (int)GameSubState.GAMEPLAY)
             {
                 // special delayed return to the menu
                 global.return_to_menu = true;
             }
 
-            if (input.Controllers[player_num].ButtonStart == 1 && global.game.sub_state == 2)
+            if (input.Controllers[player_num].ButtonStart == 1 && global.game.sub_state == (int)GameSubState.GAMEPLAY)
             {
                 global.paused = true;
             }
