@@ -1171,11 +1171,11 @@ namespace Evade
 
                             // Only levels below 51 have level_stats. 51 is CREDITS, or BUY in
                             // trial mode, and anything above is HELP.
-                            if (item_manager.item[i].level < 51 && global.level_stats[item_manager.item[i].level - 1].locked)
+                            if (item_manager.item[i].level < Global.LEVEL_CREDITS && global.level_stats[item_manager.item[i].level - 1].locked)
                             {
                                 this.DrawStringLarge(name, this.global.PositionTransform(item_manager.item[i].position + Vector2.UnitY * 5 + Vector2.One * 1.5f), global.ScaleTransform(item_manager.item[i].scale.X) * 2f, StringOffset.CENTER, global.C_friendly1, item_manager.item[i].alpha * 255f);
                             }
-                            else if (item_manager.item[i].level < 51)
+                            else if (item_manager.item[i].level < Global.LEVEL_CREDITS)
                             {
                                 this.DrawStringLarge(name, this.global.PositionTransform(item_manager.item[i].position + Vector2.UnitY * 5 + Vector2.One * 4.5f), global.ScaleTransform(item_manager.item[i].scale.X) * 2f, StringOffset.CENTER, global.C_friendly2, item_manager.item[i].alpha * 255f);
                                 this.DrawStringLarge(name, this.global.PositionTransform(item_manager.item[i].position + Vector2.UnitY * 5 + Vector2.One * 1.5f), global.ScaleTransform(item_manager.item[i].scale.X) * 2f, StringOffset.CENTER, item_manager.item[i].color, item_manager.item[i].alpha * 255f);
@@ -1194,7 +1194,7 @@ namespace Evade
                             }
                             else
                             {
-                                if (item_manager.item[i].level == 51)
+                                if (item_manager.item[i].level == Global.LEVEL_CREDITS)
                                     name = this.global.trial_mode ? "BUY" : "CREDITS";
                                 else
                                     name = "HELP";

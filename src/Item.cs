@@ -458,7 +458,7 @@ namespace Evade
                         // popup when player_hold is not set, and there is no times panel for them.
                         if (button_popup == -1)
                         {
-                            if (level < 51)
+                            if (level < Global.LEVEL_CREDITS)
                             {
                                 button_popup = global.ui_manager[1].CreateUIElement(Global.SCREEN_CENTER + Vector2.UnitY * 300f - Vector2.UnitX * 0f, 7500, UIElementType.BUTTON_POPUP2);
                                 global.ui_manager[1].ui_element[button_popup].button = 2;
@@ -471,14 +471,14 @@ namespace Evade
                             }
                             else if (!global.player_hold)
                             {
-                                if (level == 51)
+                                if (level == Global.LEVEL_CREDITS)
                                 {
                                     //credits
                                     button_popup = global.ui_manager[1].CreateUIElement(Global.SCREEN_CENTER + Vector2.UnitY * 300f - Vector2.UnitX * 0f, 7500, UIElementType.BUTTON_POPUP2);
                                     global.ui_manager[1].ui_element[button_popup].button = 2;
                                     global.ui_manager[1].ui_element[button_popup].display_string = global.trial_mode ? "BUY FULL GAME" : "VIEW CREDITS";
                                 }
-                                else if (level == 52)
+                                else if (level == Global.LEVEL_HELP)
                                 {
                                     //help
                                     button_popup = global.ui_manager[1].CreateUIElement(Global.SCREEN_CENTER + Vector2.UnitY * 300f - Vector2.UnitX * 0f, 7500, UIElementType.BUTTON_POPUP2);
@@ -630,7 +630,7 @@ namespace Evade
                             {
                                 // Extra bubbles (51 and up) always respond. Level bubbles respond
                                 // only when unlocked and sub_state is 2; level is one-based here.
-                                if (level >= 51 || (!global.level_stats[level - 1].locked && global.game.sub_state == (int)GameSubState.GAMEPLAY))
+                                if (level >= Global.LEVEL_CREDITS || (!global.level_stats[level - 1].locked && global.game.sub_state == (int)GameSubState.GAMEPLAY))
                                 {
                                     if (global.RandomRange(0f, 1f) > 0.8f)
                                     {
@@ -664,7 +664,7 @@ namespace Evade
                                         global.player_manager.player[0].PlayShake(VibrationType.MENU_PRESS, 1f);
                                         global.particle_manager[(int)ParticleType.spark].CreateParticles(position, 5, scale.X, scale.X * 1.1f, 0.05f, 0.065f, 1.5f, 2f, color, color, 0.8f, 1f);
                                         global.particle_manager[(int)ParticleType.fleck].CreateParticles(position, 1, scale.X * 2f, scale.X * 2f, 0f, 0f, 1.5f, 1.5f, color, color, 0.8f, 0.8f);
-                                        if (level < 51)
+                                        if (level < Global.LEVEL_CREDITS)
                                         {
                                             global.next_level = level;
                                             global.player_hold = true;
@@ -682,7 +682,7 @@ namespace Evade
                                                 times_popup = -2;
                                             }
                                         }
-                                        else if (level == 51)
+                                        else if (level == Global.LEVEL_CREDITS)
                                         {
                                             if (!global.trial_mode)
                                             {
@@ -704,7 +704,7 @@ namespace Evade
                                                 global.game.MaybeBuyGame(global.game.input.Controllers[0].ControllerIndex);
                                             }
                                         }
-                                        else if (level == 52)
+                                        else if (level == Global.LEVEL_HELP)
                                         {
                                             global.player_hold = true;
                                             if (!global.ui_manager[1].TypeExists(UIElementType.HELP))
@@ -719,7 +719,7 @@ namespace Evade
                                         }
                                     }
                                 }
-                                else if ((level < 51 && (global.level_stats[level - 1].locked && global.game.sub_state == (int)GameSubState.GAMEPLAY && level > 30)))
+                                else if ((level < Global.LEVEL_CREDITS && (global.level_stats[level - 1].locked && global.game.sub_state == (int)GameSubState.GAMEPLAY && level > 30)))
                                 {
                                     int notify = -1;
                                     if (!global.ui_manager[1].TypeExists(UIElementType.BONUS_LOCK_POPUP))

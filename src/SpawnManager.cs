@@ -151,8 +151,8 @@ namespace Evade
 
             // These two sit at y -1200, above the first grid row at -600. They carry numbers that
             // the switch in SpawnLevel does not dispatch.
-            AddLevelSelect(-600f, -1200f, 51);
-            AddLevelSelect(600f, -1200f, 52);
+            AddLevelSelect(-600f, -1200f, Global.LEVEL_CREDITS);
+            AddLevelSelect(600f, -1200f, Global.LEVEL_HELP);
 
             // The player starts between the extra selectors and the grid, clear of both.
             PlayerStart(0f, -850f);
