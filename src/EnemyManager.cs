@@ -217,7 +217,6 @@ namespace Evade
     {
       Vector2 dir = Vector2.Zero;
       Vector2 push = Vector2.Zero;
-      Vector2 push_final = Vector2.Zero;
       float osc1;
       float cap;
       float rs;

@@ -610,7 +610,7 @@ namespace Evade
                     sub_state = 1;
 
 
-                    global.PlayMusicTrack(0);
+                    global.PlayMusicTrack((int)Global.MusicType.MAIN_MENU);
                     break;
 
                 case 1:
@@ -765,7 +765,7 @@ namespace Evade
                         }
                         else
                         {
-                            global.PlayMusicTrack(0);
+                            global.PlayMusicTrack((int)Global.MusicType.MAIN_MENU);
                             global.UpdateMedalCounts();
 
                             int medal_id = this.ui_manager[1].CreateUIElement(Global.SCREEN_CENTER - Vector2.UnitY * 180f + Vector2.UnitX * 500f, 7500, UIElementType.MEDAL_COUNT);

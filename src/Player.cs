@@ -257,7 +257,7 @@ namespace Evade
                     // When only pausing, just the first two vibration types, by their integer
                     // value, keep running. Every other active shake is skipped and keeps its
                     // current time.
-                    if (pause_only && (int)shake_type[i] > 1) 
+                    if (pause_only && shake_type[i] > VibrationType.MENU_PRESS) 
                     { 
                         continue; 
                     }
