@@ -356,7 +356,7 @@ namespace Evade
                 particle_manager[i] = new ParticleManager((ParticleType)i, global, ParticleManager.max_pt[i]);
             }
 
-            player_manager = new PlayerManager(global); ;
+            player_manager = new PlayerManager(global);
             enemy_manager = new EnemyManager(global);
             item_manager = new ItemManager(global);
             blocker_manager = new BlockerManager(global);
