@@ -479,30 +479,7 @@ namespace Evade
         }
         public Vector2 ClosestPlayerPosition(Vector2 pos)
         {
-            int closest = 0;
-
-            Vector2 distance = pos - player_manager.player[0].position;
-            Vector2 distance2;
-
-            // While no live player has been found, index 1 is chosen whenever the alive test
-            // fails. This path assumes at least two players exist.
-            for (int i = 1; i < player_manager.num_players; i++)
-            {
-                distance2 = pos - player_manager.player[i].position;
-                 // If player is alive, and closer than the previous player
-                if ((player_manager.player[i].alive) && (distance.LengthSquared() > distance2.LengthSquared() || !player_manager.player[closest].alive))
-                {
-                    distance = distance2;
-                    closest = i;
-                }
-                // If no live player has been found yet
-                else if ((player_manager.player[closest].alive) == false)
-                {
-                    closest = 1;
-                }
-            }
-
-            return player_manager.player[closest].position;
+            return ClosestPlayer(pos).position;
         }
 
         public float ClosestPlayerDistance(Vector2 pos)
@@ -539,6 +516,8 @@ namespace Evade
             Vector2 distance = pos - player_manager.player[0].position;
             Vector2 distance2;
 
+            // While no live player has been found, index 1 is chosen whenever the alive test
+            // fails. This path assumes at least two players exist.
             for (int i = 1; i < player_manager.num_players; i++)
             {
                 distance2 = pos - player_manager.player[i].position;
